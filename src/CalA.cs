@@ -98,6 +98,16 @@ public class CalA {                			  // Formulář
     Budik.Start();                                // Spuštění ovládacího prvku časovače
   }
 
+  [STAThread]
+  static void Main() {                            // Vstupní bod programu
+    Form Hlavni = new Form();                     // Hlavní formulář
+    new CalA(Hlavni);
+    // Answering No to the agreement has already closed the form, which then ends the program.
+    if (!Hlavni.IsDisposed) {
+      Application.Run(Hlavni);
+    }
+  }
+
   /// <summary>
   /// Splash sequence. The logo fades in over the first ~99 ticks and stays at full opacity until
   /// tick 201, when the workspace is built exactly once.

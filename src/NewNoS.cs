@@ -314,8 +314,8 @@ namespace Project16
 				}
 				else
 				{
-					souborTIP=Environment.CurrentDirectory+"\\"+"TimeStep "+Krok.ToString("00#")+".cla";
-					souborPNG=Environment.CurrentDirectory+"\\"+"TimeStep "+Krok.ToString("00#")+".png";
+					souborTIP=Environment.CurrentDirectory+System.IO.Path.DirectorySeparatorChar+"TimeStep "+Krok.ToString("00#")+".cla";
+					souborPNG=Environment.CurrentDirectory+System.IO.Path.DirectorySeparatorChar+"TimeStep "+Krok.ToString("00#")+".png";
 				}
 				TDat.Projekt_NEW_Save(souborTIP);
 				Texx.LB.Zapis(DateTime.Now,"Uloženo "+souborTIP);
@@ -324,10 +324,11 @@ namespace Project16
 			}
 			Texx.LB.Vloz("");
 			Texx.LB.Zapis(DateTime.Now,"Výpočet dokončen");
+			BeginInvoke(new MethodInvoker(delegate{
 			LL.Enabled=true;BB.Enabled=true;SP.Enabled=true;
 			Texx.TL.Dalsi.Enabled=false;
 			Texx.TL.Pause.Enabled=false;
-			Texx.TL.Spustit.Enabled=false;
+			Texx.TL.Spustit.Enabled=false;}));
 			Pracuj=false;
 		}
 		/// <summary>
@@ -707,6 +708,8 @@ namespace Project16
 				}
 				public void Vloz(string Tex)
 				{
+					// A worker thread hands the line to the UI thread.
+					if (InvokeRequired) {BeginInvoke(new MethodInvoker(delegate{Vloz(Tex);}));return;}
 					Items.Add(Tex);
 					SelectedIndex=Items.Count-1;
 				}
@@ -715,6 +718,7 @@ namespace Project16
 				/// </summary>
 				public void Zapis(System.DateTime DTi,string Tex)
 				{
+					if (InvokeRequired) {BeginInvoke(new MethodInvoker(delegate{Zapis(DTi,Tex);}));return;}
 					TimeSpan rozd=DTi-DT;
 					Items.Add
 						("> "+rozd.Hours.ToString("0#")+":"+rozd.Minutes.ToString("0#")+":"+rozd.Seconds.ToString("0#")+" "+Tex);
@@ -944,7 +948,7 @@ namespace Project16
 					for (int J=0;J<pole.GetLength(1);J++)
 						if (pole[I,J]!=0)
 							Bmp.SetPixel(I+1,J+1,RGB((uint)(rozsah*(pole[I,J]-MinMax.X))));
-				Refresh();
+				Invalidate();
 			}
 			private void onPaint(object sender, PaintEventArgs e)
 			{
@@ -1047,7 +1051,7 @@ namespace Project16
 							Bmp.SetPixel(I+1,J+1,RGB((uint)(rozsah*(pole[I,J]-MinMax.X))));
 				float mtib=Math.Min((Width-150f)/(Bmp.Width-1),(Height-55f)/(Bmp.Height-1));
 				rect=new RectangleF(20-mtib/2,50-mtib/2,mtib*Bmp.Width,mtib*Bmp.Height);
-				Refresh();
+				Invalidate();
 			}
 			private void onPaint(object sender, PaintEventArgs e)
 			{
@@ -1121,7 +1125,7 @@ namespace Project16
 				set
                 {
 					relaxFac=value;
-					Refresh();
+					Invalidate();
 				}
 			}
 			public float KonveMez
@@ -1130,7 +1134,7 @@ namespace Project16
 				set
                 {
 					koverMez=value;
-					Refresh();
+					Invalidate();
 				}
 			}
 			public int PocItera
@@ -1139,7 +1143,7 @@ namespace Project16
 				set 
                 {
 					pocIter=value;
-					Refresh();
+					Invalidate();
 				}
 			}
 			public graf()
@@ -1163,7 +1167,7 @@ namespace Project16
 				iteraci+=1;
 				foreach (float tmp in AL)
 					if (tmp>maxim) maxim=tmp;
-				Refresh();
+				Invalidate();
 				if (AL.Count>pocIter)
 				{
 					float A=(float)AL[AL.Count-pocIter];
@@ -1181,7 +1185,7 @@ namespace Project16
 				AL=new ArrayList();
 				maxim=1;
 				iteraci=0;
-				Refresh();
+				Invalidate();
 			}
 			private void onResize(object sender, System.EventArgs e)
 			{

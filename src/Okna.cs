@@ -1745,6 +1745,18 @@ namespace Project16
             niceLabel.Hide();
         }/*END Okna.Nesta*/
 
+        private void NonStac() { NewNonStac(); }//Starší název téhož výpočtu
+
+        /// <summary>
+        /// The NewNoS window runs modally on this Pole. When it closes, the last step's field is
+        /// shown.
+        /// </summary>
+        private void NewNonStac()
+        {
+            new NewNoS(Pole);
+            Solution();
+        }/*END Okna.NewNonStac*/
+
         private void Solve(bool Automat)//Spuštění výpočtu
         {/*1493*/
             ProgressBar prgB1 = new ProgressBar();
@@ -2167,7 +2179,7 @@ namespace Project16
                     System.IO.Directory.CreateDirectory(adres);
                     FillHTML(fi.Name.Replace(fi.Extension, "").Replace(" ", "%20") + "_files/");
                     SaveHTML(soubor.FileName);
-                    ExpGeo(adres + @"\");
+                    ExpGeo(adres + Path.DirectorySeparatorChar);
                 }/*END*/
                 xForm.Cursor = Cursors.Default;
             }/*END*/

@@ -743,7 +743,7 @@ namespace Project16
             string Adresa = "";
             for (int i = sName.Length - 1; i > 0; i--)
             {
-                if (sName[i] == '\\')
+                if (sName[i] == '\\' || sName[i] == System.IO.Path.DirectorySeparatorChar)
                 {
                     Adresa = sName.Remove(i + 1, sName.Length - i - 1);
                     break;
@@ -1081,7 +1081,7 @@ namespace Project16
         public void Projekt_Save(bool UlozJako)
         {
             // An unsaved project gets a default name and always goes through the dialog.
-            if (SouborName == "")
+            if (string.IsNullOrEmpty(SouborName))
             {
                 SouborName = "Projekt.cla";
                 UlozJako = true;

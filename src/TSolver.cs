@@ -1464,3 +1464,159 @@ namespace Project16
 		}
 	}
 }
+
+
+
+namespace Project16
+{
+	public class Plus
+	{
+		private bool Automat;
+
+		private TData Pole;
+
+		private int MaT;
+		private int OkR;
+		private int ZdR;
+
+		private int[,] Index;
+
+		// Vytvoreni objektu: iteracni reseni pres Matrix, vysledek v Pole.TMP [K] jako u Solver
+		public Plus( TData pole , Label Lab , decimal Err , decimal Iter , bool Autom )
+		{
+			this.Automat = Autom;
+
+			this.Pole = pole;
+
+			this.Index = new int[ this.Pole.rY , this.Pole.rX ];
+
+			// Material cells are numbered from 1 row by row; 0 marks a cell that is not material.
+			for( int iy = 0 ; iy < this.Pole.rY ; iy++ )
+			{
+				for( int ix = 0 ; ix < this.Pole.rX ; ix++ )
+				{
+					if( this.Pole.MAT[ 0 , iy , ix ] != 0 )
+					{
+						this.MaT++;
+						this.Index[ iy , ix ] = this.MaT;
+					}
+
+					if( this.Pole.OKR[ 0 , iy , ix ] != 0 )
+					{
+						this.OkR++;
+					}
+
+					if( this.Pole.ZDR[ 0 , iy , ix ] != 0 )
+					{
+						this.ZdR++;
+					}
+				}
+			}
+
+			string Mess = "Chcete spustit výpočet " + this.MaT.ToString( "#,##0" ) + " rovnic?";
+			Mess += "\n( " + this.OkR.ToString( "#,##0" ) + " okrajových podmínek a ";
+			Mess += this.ZdR.ToString( "#,##0" ) + " vnitřních zdrojů )";
+
+			DialogResult OKX = DialogResult.Yes;
+
+			if( !Automat )
+			{
+				OKX = MessageBox.Show( Mess, "TSolver.dll", MessageBoxButtons.YesNo );
+			}
+			if( OKX == DialogResult.Yes && 0 < this.MaT )
+			{
+				// DEMO DO 1024
+				if( Licence.Platnost() || this.MaT < 1025 )
+				{
+					this.Vypocet( Lab , ( uint ) Err , ( uint ) Iter );
+				}
+				else
+				{
+					MessageBox.Show( "Software poběží v režimu, kde nebude možno řešit větší konstrukce než 1024 výpočtových buněk. Pokud chcete využívat tento software neomezeně, tak prosím kontaktujte technickou podporu softwaru." ,"Calculation Area" ,  MessageBoxButtons.OK , MessageBoxIcon.Stop );
+				}
+			}
+			return;
+		}
+
+		// Sestaveni radku a iterace
+		private void Vypocet( Label Lab , uint Deleni , uint MaxIteration )
+		{
+			Matrix Axe = new Matrix();
+			// Rovnic must be set before the rows are added, because Matrix_Row splits them into
+			// halves by it.
+			Axe.Rovnic = ( uint ) this.MaT;
+			Axe.Vector = new double[ this.MaT + 1 ];
+
+			for( int iy = 0 ; iy < this.Pole.rY ; iy++ )
+			{
+				for( int ix = 0 ; ix < this.Pole.rX ; ix++ )
+				{
+					int AC = this.Index[ iy , ix ];
+
+					if( AC != 0 )
+					{
+						byte M = this.Pole.MAT[ 0 , iy , ix ];
+						Matrix.Prvek Bunka = new Matrix.Prvek();
+						Bunka.xPrvek( ( uint ) AC , new PointF( this.Pole.MetrX , this.Pole.MetrY ) , this.Pole.MAT_Lambda[ M ] ,
+							this.Pole.ZDR_Vykon[ this.Pole.ZDR[ 0 , iy , ix ] ] );
+
+						// Vlevo, vpravo, nahore, dole
+						Axe.Matrix_MakeRow( Bunka , this.Soused( iy , ix - 1 , false ) , this.Soused( iy , ix + 1 , false ) ,
+							this.Soused( iy - 1 , ix , true ) , this.Soused( iy + 1 , ix , true ) );
+
+						// Start from the stored field where it holds a temperature.
+						if( this.Pole.TMP[ iy , ix ] > 0 )
+						{
+							Axe.Vector[ AC ] = this.Pole.TMP[ iy , ix ];
+						}
+						else
+						{
+							Axe.Vector[ AC ] = 273.15;
+						}
+					}
+				}
+			}
+
+			Axe.Lab = Lab;
+			Axe.MaxIteration = MaxIteration;
+			Axe.Deleni = Deleni;
+			Axe.Core();
+
+			for( int iy = 0 ; iy < this.Pole.rY ; iy++ )
+			{
+				for( int ix = 0 ; ix < this.Pole.rX ; ix++ )
+				{
+					this.Pole.TMP[ iy , ix ] = ( float ) Axe.Vector[ this.Index[ iy , ix ] ];
+				}
+			}
+
+			if( !Automat )
+			{
+				MessageBox.Show( "Výpočet ukončen, počet iterací " + Axe.Iteration.ToString( "# ##0" ) + "." , "TSolver.dll" );
+			}
+			return;
+		}
+
+		// Soused: material, else boundary condition, else nothing (adiabatic side)
+		private Matrix.Soused Soused( int iy , int ix , bool UpOrDown )
+		{
+			Matrix.Soused AX = new Matrix.Soused();
+
+			if( 0 <= iy && iy < this.Pole.rY && 0 <= ix && ix < this.Pole.rX )
+			{
+				byte M = this.Pole.MAT[ 0 , iy , ix ];
+				byte O = this.Pole.OKR[ 0 , iy , ix ];
+
+				if( M != 0 )
+				{
+					AX.xMaterial( ( uint ) this.Index[ iy , ix ] , this.Pole.MAT_Lambda[ M ] , UpOrDown );
+				}
+				else if( O != 0 )
+				{
+					AX.xOkrajTmp( this.Pole.OKR_Teplota[ O ] , this.Pole.OKR_Alfa[ O ] , UpOrDown );
+				}
+			}
+			return AX;
+		}
+	}
+}
