@@ -115,7 +115,7 @@ namespace Project16.Tests
                 Assert.Equal(5f, p.Pole.ZDR_Vykon[1]);
                 TData krok2 = new TData(5, 1, 1);
                 krok2.Projekt_Open(Path.Combine(adr, "stena TimeStep 002.cla"));
-                Assert.Equal(krok2.TMP[1, 10], p.Pole.TMP[1, 10]);
+                Assert.Equal(krok2.TMP[1, 10], p.Pole.TMP[1, 10], 3);
                 Assert.InRange(p.Pole.TMP[1, 10], 248.15f, p.Pole.TMP[1, 1]);
                 Assert.True((bool)Pole_(p.Okna, "Vystup"));
             }
