@@ -171,14 +171,13 @@ public class CalA {                			  // Formulář
     Forms.Height = 500;                         // Výška formuláře
 
     if (Soubor != "") {
-      Forms.Show();                             // Zobrazení založeného formuláře
-      // The form is shown before Okna is attached to it.
       new Okna(this, Forms, Rozmer, Soubor);    // Předání souboru a rozměru do formuláře
+      Forms.Show();                             // Zobrazení založeného formuláře
       ChildCount++;                             // Zvýšení čítače konstrukcí o jednu
     } else {
       if (Rozmer.X > 0 & Rozmer.Y > 0) {
-        Forms.Show();                           // Zobrazení založeného formuláře
         new Okna(this, Forms, Rozmer, Soubor);  // Předání souboru a rozměru do formuláře
+        Forms.Show();                           // Zobrazení založeného formuláře
         ChildCount++;                           // Zvýšení čítače konstrukcí o jednu
       }
     }
