@@ -934,6 +934,7 @@ namespace Project16
 			}
             public void CHANGE(float[,] pole)
             {
+				if (InvokeRequired) {Invoke(new MethodInvoker(delegate{CHANGE(pole);}));return;}
 				MinMax=new PointF(float.MaxValue,float.MinValue);
 				foreach (float tmp in pole)
 				{
@@ -1008,6 +1009,7 @@ namespace Project16
 			/// </summary>
 			public void Uloz(float[,] pole,string rozsah,string adres)
 			{
+				if (InvokeRequired) {Invoke(new MethodInvoker(delegate{Uloz(pole,rozsah,adres);}));return;}
 				Rectangle field=new Rectangle(Int32.MaxValue,Int32.MaxValue,1,1);
 				for (int i=0;i<pole.GetLength(0);i++) for (int j=0;j<pole.GetLength(1);j++)
 						if (pole[i,j]>0)
@@ -1034,6 +1036,7 @@ namespace Project16
 			}
 			public void CHANGE(float[,] pole)
 			{
+				if (InvokeRequired) {Invoke(new MethodInvoker(delegate{CHANGE(pole);}));return;}
 				MinMax=new PointF(float.MaxValue,float.MinValue);
 				foreach (float tmp in pole)
 				{
@@ -1124,6 +1127,7 @@ namespace Project16
 				get{return relaxFac;}
 				set
                 {
+					if (InvokeRequired) {Invoke(new MethodInvoker(delegate{RelaxFac=value;}));return;}
 					relaxFac=value;
 					Invalidate();
 				}
@@ -1133,6 +1137,7 @@ namespace Project16
 				get{return koverMez;}
 				set
                 {
+					if (InvokeRequired) {Invoke(new MethodInvoker(delegate{KonveMez=value;}));return;}
 					koverMez=value;
 					Invalidate();
 				}
@@ -1142,6 +1147,7 @@ namespace Project16
 				get{return pocIter;}
 				set 
                 {
+					if (InvokeRequired) {Invoke(new MethodInvoker(delegate{PocItera=value;}));return;}
 					pocIter=value;
 					Invalidate();
 				}
@@ -1159,6 +1165,8 @@ namespace Project16
 			/// </summary>
 			public bool ADD(double Reziduum)
 			{
+				// A worker thread waits for the UI thread to store the value and answer.
+				if (InvokeRequired) return (bool)Invoke(new Func<double,bool>(ADD),Reziduum);
 				AL.Add((float)Math.Abs(Reziduum));
 				// Keeps at most 501 values, which is also the upper bound for tracked iterations.
 				if (AL.Count>500+1) AL.RemoveAt(0);
@@ -1178,10 +1186,12 @@ namespace Project16
 			}
 			public float ERR()
 			{
+				if (InvokeRequired) return (float)Invoke(new Func<float>(ERR));
 				return (float)AL[AL.Count-1];
 			}
 			public void DEL()
 			{
+				if (InvokeRequired) {Invoke(new MethodInvoker(DEL));return;}
 				AL=new ArrayList();
 				maxim=1;
 				iteraci=0;

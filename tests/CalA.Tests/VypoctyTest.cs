@@ -91,7 +91,7 @@ namespace Project16.Tests
                 string adr = Adresar();
                 string csv = Path.Combine(adr, "kroky.csv");
                 File.WriteAllLines(csv, new[] { "00:10:00;293,15|8;258,15|23", "00:10:00;293,15|8;248,15|23;5" });
-                p.Stena(10, 3);
+                p.Stena(31, 21);
                 p.Pole.SouborName = Path.Combine(adr, "stena.cla");
                 Odpovez(f =>
                 {
