@@ -153,9 +153,10 @@ public class CalA {                			  // Formulář
   
   public void TForm_Forms_Open() {                // Veřejná metoda otevření konstrukce
     Dialogy DA = new Dialogy();
-    // The size is ignored when a file is given. If the dialog returns an empty name, the zero size
-    // makes TForm_Forms open nothing.
-    TForm_Forms(DA.FileOpen(""), new Point(0, 0));
+    string Soubor = DA.FileOpen("");              // Zvolený soubor, prázdný při zrušení
+    // A good file sets its own size. One that fails to load keeps the new construction's 300 x 200
+    // grid. If the dialog returns an empty name, the zero size makes TForm_Forms open nothing.
+    TForm_Forms(Soubor, Soubor != "" ? new Point(300, 200) : new Point(0, 0));
     DA = null;
   }
 

@@ -1196,7 +1196,8 @@ namespace Project16
 			Point B = new Point(0,0);
 			
 			// Integer division truncates toward zero, so points slightly left of or above the grid
-			// map to cell 0 before the clamp. The result is always a valid index.
+			// map to cell 0 before the clamp. The result is a valid index when the grid has a cell;
+			// an empty grid gives -1.
 			B.X = (X - StartX) / Pole.mX;
 			if(B.X < 0)
 			{

@@ -55,6 +55,29 @@ namespace Project16.Tests
         }
 
         [Fact]
+        public void Otevrit_NecitelnySouborNechaOknoKPouziti()
+        {
+            using (Prostredi p = new Prostredi())
+            {
+                string adr = Adresar();
+                foreach (string s in new[] { "bad.png", "bad.cla" })
+                {
+                    File.WriteAllText(Path.Combine(adr, s), "není projekt");
+                    Videno.Clear();
+                    Odpovez(Soubor(Path.Combine(adr, s)), Stiskni("OK"));
+                    p.Menu("Soubor", "Otevřít...");
+                    Assert.Contains("Error OpenFile", Videno.ToString());
+                    p.Okno = p.Hlavni.MdiChildren.Last();
+                    p.Okna = NajdiOkna(p.Okno);
+                    p.Mys("OnMouseMove", MouseButtons.None, 1, 1);
+                    p.Kresli(MouseButtons.Left, 1, 1, 2, 2);
+                    p.Menu("Soubor", "Zavřít");
+                    Assert.False(p.Hlavni.IsDisposed);
+                }
+            }
+        }
+
+        [Fact]
         public void ExportObrazku_MaterialyATeploty()
         {
             using (Prostredi p = new Prostredi())
