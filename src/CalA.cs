@@ -479,6 +479,7 @@ public class Katalog {
 		Tuzka.Color = Fce.Tep_1020(0, Plocha, Plocha - i, PocetBarev);
 		g.DrawLine(Tuzka, 0, (10 + i) + Vyska, 30, (10 + i) + Vyska);
 	}
+	Tuzka.Dispose();
 	int PocetVodorovnychCar = PocetBarev;
 	// Caps the number of labels so they are at least one text row apart, e.g. 256 / 12 = 21.
 	if (PocetVodorovnychCar > Plocha / Vyska) {
@@ -486,6 +487,7 @@ public class Katalog {
 	}
 	// This return also keeps the Mezera and TempStep divisions from dividing by zero.
 	if (PocetVodorovnychCar < 1) {
+	  Stetec.Dispose();
 	  return;
 	}
 	int Mezera = Plocha / PocetVodorovnychCar;
@@ -501,6 +503,8 @@ public class Katalog {
 	  g.DrawString((TempStart - (TempStep * i) - Fce.Kelvin).ToString("### ### ##0.00") + Fce.JEDN, Pismo, Stetec, 40, 
 	                ((float)(Index + i * Mezera)));
 	}
+	Pismo.Dispose();
+	Stetec.Dispose();
   }
 
 }

@@ -743,6 +743,7 @@ namespace Project16
             // flows for the flow image. The last Solu_1 and TMP_MinMax put the temperature field
             // and its range back for the screen.
             bit.Save(adres + "geom.png");
+            bit.Dispose();
             ExpOKR(adres);
             Solu_1();
             ExpTMP(adres + "temp.png");
@@ -814,18 +815,18 @@ namespace Project16
                             { for (int ny = 0; ny < vynasobeniY; ny++)
                                 { bit.SetPixel(vynasobeniX * (c - oblast.X) + nx, vynasobeniY * (r - oblast.Y) + ny, GetOKR(g)); } }
                         }
-                        // This reads OKR again, so the source layer is never drawn in this image.
-                        byte Z = Pole.OKR[0, r, c];
+                        byte Z = Pole.ZDR[0, r, c];
                         if (Z != 0)
                         {/*683*/
                             for (int nx = 0; nx < vynasobeniX; nx++)
                             { for (int ny = 0; ny < vynasobeniY; ny++)
-                                { bit.SetPixel(vynasobeniX * (c - oblast.X) + nx, vynasobeniY * (r - oblast.Y) + ny, GetOKR(Z)); } }
+                                { bit.SetPixel(vynasobeniX * (c - oblast.X) + nx, vynasobeniY * (r - oblast.Y) + ny, GetZDR(Z)); } }
                         }/*END*/
                     }/*END*/
                 }/*END*/
             }/*END*/
             bit.Save(adres + "podm.png");
+            bit.Dispose();
         }/*END Okna.ExpOKR*/
 
         public void ExpTMP(string adres)
@@ -857,6 +858,7 @@ namespace Project16
                 }/*END*/
             }/*END*/
             bit.Save(adres);
+            bit.Dispose();
         }/*END Okna.ExpTMP*/
 
         public void TmpHStup(string adres)
@@ -870,11 +872,14 @@ namespace Project16
             PointF barva = new PointF(Pole.TepMin, Pole.TepMax);
             int Ste = Pole.PocetBarev;
             for (int x = 0; x < 1021; x++)
-            { gra.DrawLine(new Pen(GetColor(1020 - x, Ste), 1), 60 + x, 0, 60 + x, 30); }
+            { using (Pen pero = new Pen(GetColor(1020 - x, Ste), 1)) { gra.DrawLine(pero, 60 + x, 0, 60 + x, 30); } }
             int m = Math.Min(Ste, 10);
+            using (Font pismo = new Font("Arial", 16)) using (SolidBrush stetec = new SolidBrush(Color.Black))
             for (int i = 0; i <= m; i++)
-            { gra.DrawString((barva.X - 273.15f + (barva.Y - barva.X) / m * i).ToString("F2") + Fce.JEDN, new Font("Arial", 16), new SolidBrush(Color.Black), 1020f / m * i, 40); }
+            { gra.DrawString((barva.X - 273.15f + (barva.Y - barva.X) / m * i).ToString("F2") + Fce.JEDN, pismo, stetec, 1020f / m * i, 40); }
             bit.Save(adres);
+            gra.Dispose();
+            bit.Dispose();
         }/*END Okna.TmpHStup*/
         #endregion
 
@@ -1743,6 +1748,7 @@ namespace Project16
             TepToky();
             Solution();
             niceLabel.Hide();
+            niceLabel.Dispose();
         }/*END Okna.Nesta*/
 
         private void NonStac() { NewNonStac(); }//Starší název téhož výpočtu
@@ -1776,8 +1782,9 @@ namespace Project16
 
         /// <summary>
         /// This calls itself until |KritKonv| drops below 0.02. Each pass refines the mesh,
-        /// alternating the X and Y directions through HustX, and solves again with Plus. No
-        /// iteration cap appears here, so the loop ends only when the convergence test passes.
+        /// alternating the X and Y directions through HustX, and solves again with Plus. The
+        /// refinement also ends once the grid has more than the 1024 cells in a direction that
+        /// Soubor > Nový allows; the report then shows the criterion as not met.
         /// </summary>
         private void AutomatVYP()
         {/*1500*/
@@ -1785,7 +1792,7 @@ namespace Project16
             // Solve(true) zeroes both before the first pass.
             Pole.QN01 = Pole.QN02;
             Pole.QN02 = Toks(7);
-            if (Math.Abs(Pole.KritKonv) < 0.02f) { TepToky(); Solution(); return; }
+            if (Math.Abs(Pole.KritKonv) < 0.02f || Pole.rX > 1024 || Pole.rY > 1024) { TepToky(); Solution(); return; }
             Pole.PocHU++;
             if (Pole.HustX == true)
             {/*1502*/
@@ -1805,6 +1812,7 @@ namespace Project16
             niceLabel.Height = 5 * niceLabel.Font.Height;
             Plus Class = new Plus(Pole, niceLabel, Err.Value, Iter.Value, true);
             niceLabel.Hide();
+            niceLabel.Dispose();
             AutomatVYP();
         }/*END Okna.AutomatVYP*/
 
@@ -1829,11 +1837,12 @@ namespace Project16
 
         private void Solu_1()//Vrátí tepelná pole na hodnoty Tepoty
         {/*1544*/
-            // This is the reverse of Toky_1. The saved temperature array goes back into Pole.TMP,
-            // and the minimum and maximum are recomputed only if the view was showing flows.
-            // Clearing PoleTOK makes the next Toky_1 call rebuild the flow field from the current
+            // This is the reverse of Toky_1. The saved temperature array goes back into Pole.TMP
+            // once and is then released, so a later solve or mesh change is not overwritten by it.
+            // The minimum and maximum are recomputed only if the view was showing flows. Clearing
+            // PoleTOK makes the next Toky_1 call rebuild the flow field from the current
             // temperatures.
-            if (PoleTMP != null) { Pole.TMP = PoleTMP; }
+            if (PoleTMP != null) { Pole.TMP = PoleTMP; PoleTMP = null; }
             if (Fce.JEDN == " W/m") { Pole.TMP_MinMax(); }
             PoleTOK = null;
             Fce.JEDN = "°C";
@@ -2175,9 +2184,9 @@ namespace Project16
                 if (OpenHTML(Fce.CCD + "\\CalA.ini") == true)
                 {/*1760*/
                     FileInfo fi = new FileInfo(soubor.FileName);
-                    string adres = fi.FullName.Replace(fi.Extension, "") + "_files";
+                    string adres = Path.ChangeExtension(fi.FullName, null) + "_files";
                     System.IO.Directory.CreateDirectory(adres);
-                    FillHTML(fi.Name.Replace(fi.Extension, "").Replace(" ", "%20") + "_files/");
+                    FillHTML(Path.ChangeExtension(fi.Name, null).Replace(" ", "%20") + "_files/");
                     SaveHTML(soubor.FileName);
                     ExpGeo(adres + Path.DirectorySeparatorChar);
                 }/*END*/
@@ -2227,9 +2236,7 @@ namespace Project16
             SumMZB = 0;
             for (int m = 0; m < Pole.ZDR_Nazev.Length; m++)
             {/*1808*/
-                // The guard tests OKR_Nazev and not ZDR_Nazev, so a source slot counts only when
-                // the boundary slot of the same index has a name.
-                if ((Pole.OKR_Nazev[m] != "") && (ZdrUSE((byte)m)) == true)
+                if ((Pole.ZDR_Nazev[m] != "") && (ZdrUSE((byte)m)) == true)
                 {/*1810*/
                     if (SumMZB < m) { SumMZB = m; }
                 }/*END*/
@@ -2681,6 +2688,7 @@ namespace Project16
                 //FORM DETAIL
                 DlgLinCin Detail = new DlgLinCin(Pole.OKR_Teplota[bc], Pole.OKR_Alfa[bc], (uint)(csl + rd), (csl * Pole.MetrX) + (rd * Pole.MetrY), qok);
                 Detail.ShowDialog();
+                Detail.Dispose();
                 Detail = null;
             }/*END*/
         }/*END Okna.Info_OKR*/

@@ -868,9 +868,9 @@ namespace Project16
             if (this.rX < 255)
                 MaxX = (byte)this.rX;
 
-            for (byte R = 1; R < MaxY; R++)
+            for (byte R = 0; R < MaxY; R++)
             {
-                for (byte S = 1; S < MaxX; S++)
+                for (byte S = 0; S < MaxX; S++)
                 {
                     // Row and column are written as two hex digits each, which is why both are
                     // capped at 255 above.
@@ -986,6 +986,7 @@ namespace Project16
                         this.MAT[0, a, b] = ADD_MAT(B.GetPixel(b, a));
                     }
                 }
+                B.Dispose();
                 B = null;
                 SouborName = Adresa;
             }
@@ -1021,6 +1022,7 @@ namespace Project16
                 }
             }
             B.Save(Adresa);
+            B.Dispose();
             B = null;
         }
 

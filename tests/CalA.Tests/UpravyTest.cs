@@ -31,10 +31,10 @@ namespace Project16.Tests
             using (Prostredi p = new Prostredi())
             {
                 string adr = Adresar();
-                // The legacy format keeps rows and columns from 1 on.
-                p.Kresli(MouseButtons.Left, 2, 1, 4, 2);
+                // Row 0 and column 0 are kept in both formats.
+                p.Kresli(MouseButtons.Left, 2, 0, 4, 2);
                 p.Vyber(2, "Interiér");
-                p.Kresli(MouseButtons.Left, 1, 1, 1, 2);
+                p.Kresli(MouseButtons.Left, 0, 1, 1, 2);
                 Odpovez(Soubor(Path.Combine(adr, "a.cla")));
                 p.Menu("Soubor", "Uložit");
                 Assert.Equal(Path.Combine(adr, "a.cla"), p.Okno.Text);
@@ -50,6 +50,8 @@ namespace Project16.Tests
                     Assert.Equal(1.3f, o.MAT_Lambda[o.MAT[0, 2, 4]]);
                     Assert.Equal(0, o.MAT[0, 1, 5]);
                     Assert.Equal(293.15f, o.OKR_Teplota[o.OKR[0, 2, 1]]);
+                    Assert.Equal("Beton", o.MAT_Nazev[o.MAT[0, 0, 3]]);
+                    Assert.Equal(293.15f, o.OKR_Teplota[o.OKR[0, 1, 0]]);
                 }
             }
         }
@@ -114,6 +116,27 @@ namespace Project16.Tests
                     Assert.Contains("prot_files/" + s + ".png", html);
                     Assert.True(File.Exists(Path.Combine(adr, "prot_files", s + ".png")), s);
                 }
+                // A name without extension under the all-files filter; the source has its own colour.
+                p.Menu("Zobrazit", "Geometrii");
+                p.Vyber(3, "Zdroj 10 W");
+                p.Kresli(MouseButtons.Left, 3, 2, 3, 2);
+                Odpovez(f =>
+                {
+                    Vse(f).OfType<ComboBox>().First(c => c.Items.Contains("Všechny soubory(*.*)")).SelectedIndex = 1;
+                    Soubor(Path.Combine(adr, "prot2"))(f);
+                });
+                p.Menu("Soubor", "Protokol ČSN");
+                Assert.True(File.Exists(Path.Combine(adr, "prot2")));
+                using (Bitmap b = new Bitmap(Path.Combine(adr, "prot2_files", "podm.png")))
+                {
+                    Assert.NotEqual(Color.Gray.ToArgb(), b.GetPixel(3, 1).ToArgb());
+                }
+                // The field saved for the report does not come back over a refined mesh.
+                Odpovez(Stiskni("Yes"), Cisla(2, 2));
+                p.Menu("Úpravy", "Rastr", "Změnit hustotu rastru");
+                p.Menu("Zobrazit", "Geometrii");
+                p.Menu("Zobrazit", "Teplotní pole");
+                Assert.Equal(p.Pole.rX, p.Pole.TMP.GetLength(1));
             }
         }
 

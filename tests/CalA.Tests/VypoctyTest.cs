@@ -78,6 +78,15 @@ namespace Project16.Tests
                 Assert.True(Math.Abs(p.Pole.KritKonv) < 0.02);
                 Assert.Equal(Tok1D(10, 4), (double)Volej(p.Okna, "Toks", (byte)0), 2);
                 Assert.True((bool)Pole_(p.Okna, "Vystup"));
+                // An empty construction never meets the criterion: refinement stops at the grid limit.
+                Odpovez(Cisla(300, 200));
+                p.Menu("Soubor", "Nový");
+                p.Okno = p.Hlavni.MdiChildren.Last();
+                p.Okna = NajdiOkna(p.Okno);
+                Odpovez(Stiskni("OK"), Stiskni("OK"));
+                p.Menu("Výpočet", "Výpočet ČSN");
+                Assert.InRange(p.Pole.rX, 1025, 2048);
+                Assert.True((bool)Pole_(p.Okna, "Vystup"));
             }
         }
 
