@@ -330,6 +330,7 @@ namespace Project16
 				G.DrawRectangles(Pero, rects);
 			}
 			rects = null;
+			Pero.Dispose();
 		}
 
 		/// <summary>
@@ -427,6 +428,7 @@ namespace Project16
 			int TextSize = Fce.MinMax(Pole.mX, Pole.mY).X / 7;
 			if(TextSize > 1)
 			{
+				Pisma.Dispose();
 				Pisma = new Font("Arial", TextSize);
 			}
 
@@ -519,6 +521,14 @@ namespace Project16
 			}
 			
 			Bylo = null;
+			g.Dispose();
+			PomByte.Dispose();
+			Pisma.Dispose();
+			SF.Dispose();
+			Pero.Dispose();
+			brush00.Dispose();
+			brush01.Dispose();
+			brush02.Dispose();
 		}
 
 		/// <summary>
@@ -535,6 +545,7 @@ namespace Project16
 			int TextSize = Fce.MinMax(Pole.mX, Pole.mY).X / 7;
 			if(TextSize > 1)
 			{
+				Pisma.Dispose();
 				Pisma = new Font("Arial", TextSize);
 			}
 
@@ -544,6 +555,7 @@ namespace Project16
 			Pero = new Pen(BarvaRastru, 1);
 			brush00 = new SolidBrush(xPic.BackColor);
 			brush01 = new SolidBrush(BarvaRastru);
+			brush02 = new SolidBrush(BarvaOkrPod);
 
 			Bylo = new bool[Pole.rY,Pole.rX];
 			for(int iy = LH.Y; iy < PD.Y; iy++)
@@ -627,6 +639,14 @@ namespace Project16
 				}
 			}
 			Bylo = null;
+			g.Dispose();
+			PomByte.Dispose();
+			Pisma.Dispose();
+			SF.Dispose();
+			Pero.Dispose();
+			brush00.Dispose();
+			brush01.Dispose();
+			brush02.Dispose();
 		}
 
 

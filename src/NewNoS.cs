@@ -76,7 +76,7 @@ namespace Project16
 					{
 						// A field is taken as a boundary only if it contains '|' and i is within
 						// the boundary arrays; anything else is parsed as a source power.
-						if ((i<=TDat.OKR_Teplota.Length) & (tex.IndexOf('|')>0))
+						if ((i<TDat.OKR_Teplota.Length) & (tex.IndexOf('|')>0))
 						{
 							float te=Single.Parse(tex.Split('|')[0]);
 							float al=Single.Parse(tex.Split('|')[1]);
@@ -214,8 +214,9 @@ namespace Project16
 							if (cas==0)	Ccc=0;//++
 							else		Ccc=(float)(Ccc/cas);
 							// The previous temperature enters the right side through Dd, which
-							// makes this an implicit time step.
-							float Dd=Ccc*TpTmp;
+							// makes this an implicit time step; it is the start value set above,
+							// so T0 when the stored field is not used.
+							float Dd=Ccc*(float)Tmps[Index];
 							// Source index 0 must exist in ZDR_Vykon, because cells without a
 							// source read entry 0.
 							float Rr=TDat.ZDR_Vykon[TDat.ZDR[0,j,i]];	// Снага извора
@@ -309,8 +310,8 @@ namespace Project16
 				// 003.cla"; without a project name the current directory is used.
 				if (TDat.SouborName!=null)
 				{
-					souborTIP=TDat.SouborName.Replace(".cla"," TimeStep "+Krok.ToString("00#")+".cla");
-					souborPNG=TDat.SouborName.Replace(".cla"," TimeStep "+Krok.ToString("00#")+".png");
+					souborTIP=System.IO.Path.ChangeExtension(TDat.SouborName,null)+" TimeStep "+Krok.ToString("00#")+".cla";
+					souborPNG=System.IO.Path.ChangeExtension(TDat.SouborName,null)+" TimeStep "+Krok.ToString("00#")+".png";
 				}
 				else
 				{
@@ -345,7 +346,7 @@ namespace Project16
 		private float oAUD (float LamC,float Alfa,float rX,float rY) {return (2*rX*LamC*Alfa)/(2*LamC+Alfa*rY);}		//Chlazení kapalinou na horní a dolní straně
 		/// <summary>
 		/// Sweeps the lower half of the rows and alone decides convergence; it also pushes the
-		/// fields to the displays after every 100 sweeps.
+		/// fields to the displays after every 100 sweeps and when the step ends.
 		/// </summary>
 		private void IterDole()
 		{
@@ -359,7 +360,7 @@ namespace Project16
 
 					// The settings are reread every sweep, so changes in the panel take effect
 					// while the solver runs.
-					for (int fRes=0;fRes<100;fRes++)
+					for (int fRes=0;fRes<100 && Iteruj;fRes++)
 					{
 						RelF=Texx.RF.Hodnota;
 						KMez=Texx.ME.Hodnota;
@@ -434,7 +435,7 @@ namespace Project16
 				if (Pracuj==false) Thread.Sleep(1000);
 				else
 				{
-					for (int fRes=0;fRes<100;fRes++)
+					for (int fRes=0;fRes<100 && Iteruj;fRes++)
 					{
 						if (Pracuj==false) Thread.Sleep(1000);
 						else
@@ -941,6 +942,7 @@ namespace Project16
 					if (MinMax.X>tmp) MinMax.X=tmp;
 					if (MinMax.Y<tmp) MinMax.Y=tmp;
 				}
+				if (Bmp!=null) Bmp.Dispose();
 				Bmp=new Bitmap(pole.GetLength(0)+1,pole.GetLength(1)+1);
 				// Maps the value range onto 0..510, the colour index going from blue through green
 				// to red.
@@ -1032,7 +1034,7 @@ namespace Project16
 						Color Clrr=T1020(TminT,TmaxT,Tepl,T__T);
 						ddd.SetPixel(i-field.X,j-field.Y,Clrr);
 					}
-				ddd.Save(adres);ddd=null;
+				ddd.Save(adres);ddd.Dispose();ddd=null;
 			}
 			public void CHANGE(float[,] pole)
 			{
@@ -1046,6 +1048,7 @@ namespace Project16
 						if (MinMax.Y<tmp) MinMax.Y=tmp;
 					}
 				}
+				if (Bmp!=null) Bmp.Dispose();
 				Bmp=new Bitmap(pole.GetLength(0)+1,pole.GetLength(1)+1);
 				double rozsah=510/Math.Abs(MinMax.Y-MinMax.X);
 				for (int I=0;I<pole.GetLength(0);I++)

@@ -472,8 +472,8 @@ namespace Project16
 					// FULL
 					if( 0 < this.MaT )
 					{
-						// Time of day in seconds, so a run that passes midnight gives a negative
-						// duration.
+						// Time of day in seconds; the end adds a day when the run passes
+						// midnight.
 						this.TStart = DateTime.Now.Second + ( 60 * DateTime.Now.Minute ) + ( 3600 * DateTime.Now.Hour );
 
 						this.Loading();
@@ -1100,6 +1100,11 @@ namespace Project16
 			// Adding one second keeps the rate calculation from dividing by zero when the run
 			// takes under a second.
 			TKonec = 1.0F + ( DateTime.Now.Second + ( 60 * DateTime.Now.Minute ) + ( 3600 * DateTime.Now.Hour ) );
+			// A run that passes midnight ends on the next day.
+			if( TKonec < this.TStart )
+			{
+				TKonec += 86400;
+			}
 
 			float CasCelkem = ( TKonec - this.TStart ) / ( 60 );
 			float RyhlostVypoctu = this.Rovnic / ( TKonec - this.TStart );

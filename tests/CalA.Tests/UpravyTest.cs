@@ -318,6 +318,9 @@ namespace Project16.Tests
         {
             using (Prostredi p = new Prostredi())
             {
+                p.Kresli(MouseButtons.Left, 1, 1, 1, 1);
+                p.Vyber(3, "Zdroj 10 W");
+                p.Kresli(MouseButtons.Left, 1, 1, 1, 1);
                 p.Menu("Zobrazit", "Teplotní pole");
                 Assert.True((bool)Pole_(p.Okna, "Vystup"));
                 p.Menu("Zobrazit", "Geometrii");
@@ -327,6 +330,21 @@ namespace Project16.Tests
                     p.Menu("Zobrazit", "Zobrazit " + s);
                 }
                 Assert.False((bool)Pole_(p.Okna, "DrNET") || (bool)Pole_(p.Okna, "DrOKR") || (bool)Pole_(p.Okna, "DrZDR") || (bool)Pole_(p.Okna, "DrTOK"));
+                // The source's power keeps its own text colour after the field view, without boundaries.
+                p.Menu("Zobrazit", "Zobrazit vnitřní zdroje");
+                for (int i = 0; i < 4; i++) { Volej(p.Okna, "xFormMouseWheel", p.Okno, new MouseEventArgs(MouseButtons.None, 0, 20 + p.Pic.Left, 20 + p.Pic.Top, 120)); }
+                bool modra = false;
+                using (Bitmap b = new Bitmap(p.Pic.Width, p.Pic.Height))
+                using (Graphics g = Graphics.FromImage(b))
+                {
+                    foreach (string s in new[] { "Teplotní pole", "Geometrii" })
+                    {
+                        p.Menu("Zobrazit", s);
+                        Volej(p.Okna, "OnPaint", p.Pic, new PaintEventArgs(g, p.Pic.ClientRectangle));
+                    }
+                    for (int x = 84; x < 148; x++) for (int y = 84; y < 148; y++) { Color c = b.GetPixel(x, y); modra |= c.B > 150 && c.R < 100 && c.G < 100; }
+                }
+                Assert.True(modra);
             }
         }
 

@@ -91,9 +91,9 @@ namespace Project16.Tests
         }
 
         [Theory]
-        [InlineData("Nestacionární výpočet")]
-        [InlineData("Řízený nestacionární výpočet")]
-        public void NestacionarniVypocet_ZapiseKrokyAUkazePosledniPole(string polozka)
+        [InlineData("Nestacionární výpočet", true, ".cla")]
+        [InlineData("Řízený nestacionární výpočet", false, ".CLA")]
+        public void NestacionarniVypocet_ZapiseKrokyAUkazePosledniPole(string polozka, bool stacionarni, string pripona)
         {
             using (Prostredi p = new Prostredi())
             {
@@ -101,13 +101,13 @@ namespace Project16.Tests
                 string csv = Path.Combine(adr, "kroky.csv");
                 File.WriteAllLines(csv, new[] { "00:10:00;293,15|8;258,15|23", "00:10:00;293,15|8;248,15|23;5" });
                 p.Stena(31, 21);
-                p.Pole.SouborName = Path.Combine(adr, "stena.cla");
+                p.Pole.SouborName = Path.Combine(adr, "stena" + pripona);
                 Odpovez(f =>
                 {
                     object texx = Pole_(f, "Texx");
                     Odpovez(Soubor(csv));
                     Volej(Pole_(Pole_(texx, "AD"), "ADR"), "OnClick", EventArgs.Empty);
-                    Volej(Pole_(Pole_(texx, "YN"), "YoN"), "OnClick", EventArgs.Empty);
+                    if (stacionarni) { Volej(Pole_(Pole_(texx, "YN"), "YoN"), "OnClick", EventArgs.Empty); }
                     ListBox log = (ListBox)Pole_(texx, "LB");
                     ((Button)Pole_(Pole_(texx, "TL"), "Spustit")).PerformClick();
                     Timer t = new Timer { Interval = 100 };
@@ -115,13 +115,18 @@ namespace Project16.Tests
                     t.Start();
                 });
                 p.Menu("Výpočet", polozka);
-                for (int k = 0; k <= 2; k++)
+                Assert.False(File.Exists(p.Pole.SouborName));
+                for (int k = stacionarni ? 0 : 1; k <= 2; k++)
                 {
                     Assert.True(File.Exists(Path.Combine(adr, "stena TimeStep 00" + k + ".cla")));
                     Assert.True(File.Exists(Path.Combine(adr, "stena TimeStep 00" + k + ".png")));
                 }
                 Assert.Equal(248.15f, p.Pole.OKR_Teplota[2]);
                 Assert.Equal(5f, p.Pole.ZDR_Vykon[1]);
+                // Step 1 stays between its boundary temperatures, also when it begins at T0 = 273,15 K.
+                TData krok1 = new TData(5, 1, 1);
+                krok1.Projekt_Open(Path.Combine(adr, "stena TimeStep 001.cla"));
+                Assert.InRange(krok1.TMP[1, 1], 258.15f, 293.15f);
                 TData krok2 = new TData(5, 1, 1);
                 krok2.Projekt_Open(Path.Combine(adr, "stena TimeStep 002.cla"));
                 Assert.Equal(krok2.TMP[1, 10], p.Pole.TMP[1, 10], 3);
