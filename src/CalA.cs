@@ -123,7 +123,7 @@ public class CalA {                			  // Formulář
       TForm_Format();                             // Uprav formulář do požadované podoby
       TForm_MainMenu();                           // Připrav hlavní menu programu
       // Taken here, before the first window opens, so it records the startup directory.
-      Fce.CCD = Environment.CurrentDirectory;     // Zjištění pracovního adresáře
+      Fce.PracovniAdresar = Environment.CurrentDirectory; // Zjištění pracovního adresáře
       // An empty file name with a positive size creates a new blank 300 x 200 construction.
       TForm_Forms(AdrSoub, new Point(300, 200));  // Založ novou konstrukci
     }

@@ -21,9 +21,9 @@ namespace Project16
 		/// </summary>
 		public static string JEDN = "°C";
 		/// <summary>
-		/// Popis jednotky délky
+		/// Pracovní adresář programu, zjištěný při startu
 		/// </summary>
-		public static string CCD;
+		public static string PracovniAdresar;
 		#endregion
 		#region MinMax
 		/// <summary>

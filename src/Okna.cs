@@ -112,7 +112,7 @@ namespace Project16
             if (Pole.SouborName != null)
             { xForm.Text = Pole.SouborName; }
             else
-            { xForm.Text = Fce.CCD + "\\" + Pole.File_Name() + "_Project" + CA.ChildCount + ".cla"; }
+            { xForm.Text = Fce.PracovniAdresar + "\\" + Pole.File_Name() + "_Project" + CA.ChildCount + ".cla"; }
             xForm_MainMenu();//Horní lišta window
             //xPic Canvas---------------------------------------------------------
             {/*172*/
@@ -2181,7 +2181,7 @@ namespace Project16
             if (soubor.ShowDialog() == DialogResult.OK)
             {/*1758*/
                 xForm.Cursor = Cursors.WaitCursor;
-                if (OpenHTML(Fce.CCD + "\\CalA.ini") == true)
+                if (OpenHTML(Fce.PracovniAdresar + "\\CalA.ini") == true)
                 {/*1760*/
                     FileInfo fi = new FileInfo(soubor.FileName);
                     string adres = Path.ChangeExtension(fi.FullName, null) + "_files";

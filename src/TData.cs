@@ -60,7 +60,7 @@ namespace Project16
         public string SouborName;
         public bool HustX = true;
 
-        public string DataName = Fce.CCD + "\\Databaze.cla";
+        public string DataName = Fce.PracovniAdresar + "\\Databaze.cla";
 
         public byte MAT_Akt;    //aktivní materiál
         public byte OKR_Akt;    //aktivní okrajová podmínka
