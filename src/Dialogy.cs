@@ -898,7 +898,7 @@ namespace Project16
 				}
 				if (C2.Checked)
 				{
-					Pole.OKR_Load((byte)(L1.Items.Count +1),"Nový",273.15f,8f,""); 
+					Pole.OKR_Load((byte)(L1.Items.Count +1),"Nový",Fce.Kelvin,8f,""); 
 					C1.Checked			= true ;
 					C2.Checked			= true ;
 				}

@@ -496,8 +496,8 @@ namespace Project16
 									g.DrawString(OkrID.ToString(), Pisma, brush01, (float)(Pole.mX - 1), 0, SF);
 									g.DrawString(NeStac,           Pisma, brush01, 0, 0);
 									// The boundary temperature is stored in kelvin and shown in
-									// °C, hence the subtraction of 273.15.
-									g.DrawString("t = " + (Pole.OKR_Teplota[OkrID] - 273.15).ToString("F2"), Pisma, brush02, 0, (3 * Pole.mY)/7);
+									// °C, hence the subtraction of Fce.Kelvin.
+									g.DrawString("t = " + (Pole.OKR_Teplota[OkrID] - Fce.Kelvin).ToString("F2"), Pisma, brush02, 0, (3 * Pole.mY)/7);
 									g.DrawString("α = " + (Pole.OKR_Alfa[OkrID]).ToString("F1"),              Pisma, brush02, 0, (5 * Pole.mY)/7);
 								}
 								else

@@ -467,7 +467,7 @@ namespace Project16
             {/*442*/
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
                 {/*444*/
-                    p = p + (Pole.OKR_Teplota[m] - 273.15f).ToString("F3") + "<BR>";
+                    p = p + (Pole.OKR_Teplota[m] - Fce.Kelvin).ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
             return p;
@@ -617,7 +617,7 @@ namespace Project16
                 {/*540*/
                     mi = PoTep((byte)m).X;
                     MinTp = Math.Min(MinTp, mi);
-                    p = p + (mi - 273.15f).ToString("F3") + "<BR>";
+                    p = p + (mi - Fce.Kelvin).ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
             return p;
@@ -633,7 +633,7 @@ namespace Project16
                 {/*552*/
                     ma = PoTep((byte)m).Y;
                     MaxTp = Math.Max(MaxTp, ma);
-                    p = p + (ma - 273.15f).ToString("F3") + "<BR>";
+                    p = p + (ma - Fce.Kelvin).ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
             return p;
@@ -865,7 +865,7 @@ namespace Project16
         {/*715*/
             // The colour scale is drawn over x = 60..1080, with 1021 one-pixel lines going from
             // the top of the palette down. It is labelled with at most 10 evenly spaced values
-            // from TepMin to TepMax, converted with -273.15 and followed by the current unit.
+            // from TepMin to TepMax, converted with Fce.Kelvin and followed by the current unit.
             Bitmap bit = new Bitmap(20 * 60, 100);
             Graphics gra = System.Drawing.Graphics.FromImage(bit);
             gra.TextRenderingHint = TextRenderingHint.SingleBitPerPixel;
@@ -876,7 +876,7 @@ namespace Project16
             int m = Math.Min(Ste, 10);
             using (Font pismo = new Font("Arial", 16)) using (SolidBrush stetec = new SolidBrush(Color.Black))
             for (int i = 0; i <= m; i++)
-            { gra.DrawString((barva.X - 273.15f + (barva.Y - barva.X) / m * i).ToString("F2") + Fce.JEDN, pismo, stetec, 1020f / m * i, 40); }
+            { gra.DrawString((barva.X - Fce.Kelvin + (barva.Y - barva.X) / m * i).ToString("F2") + Fce.JEDN, pismo, stetec, 1020f / m * i, 40); }
             bit.Save(adres);
             gra.Dispose();
             bit.Dispose();
@@ -902,22 +902,21 @@ namespace Project16
         {/*767*/
             int x = xPic.Width / 10;
             int y = xPic.Height / 10;
-            // These are Windows key codes: Backspace undoes, numeric keypad 1–9 pans by a tenth of
-            // the view (5 excluded), keypad + and - zoom about the centre, and Esc drops the
-            // pending click and the selections.
-            if (e.KeyValue == 8) { BACK(); }
-            if (e.KeyValue == 97) { Gra.Posun_Key(-x, y); }
-            if (e.KeyValue == 98) { Gra.Posun_Key(0, y); }
-            if (e.KeyValue == 99) { Gra.Posun_Key(x, y); }
-            if (e.KeyValue == 100) { Gra.Posun_Key(-x, 0); }
-            if (e.KeyValue == 102) { Gra.Posun_Key(x, 0); }
-            if (e.KeyValue == 103) { Gra.Posun_Key(-x, -y); }
-            if (e.KeyValue == 104) { Gra.Posun_Key(0, -y); }
-            if (e.KeyValue == 105) { Gra.Posun_Key(x, -y); }
-            if (e.KeyValue == 107) { Gra.MouseWheel(120, xPic.Height / 2, xPic.Width / 2); }
-            if (e.KeyValue == 109) { Gra.MouseWheel(-120, xPic.Height / 2, xPic.Width / 2); }
-            if (e.KeyValue == 13) { xPic.Refresh(); }
-            if (e.KeyValue == 27) { Klik = false; Gra.SELBool(false); Gra.AKTBool(false); }
+            // Backspace undoes, numeric keypad 1–9 pans by a tenth of the view (5 excluded), keypad
+            // + and - zoom about the centre, and Esc drops the pending click and the selections.
+            if (e.KeyCode == Keys.Back) { BACK(); }
+            if (e.KeyCode == Keys.NumPad1) { Gra.Posun_Key(-x, y); }
+            if (e.KeyCode == Keys.NumPad2) { Gra.Posun_Key(0, y); }
+            if (e.KeyCode == Keys.NumPad3) { Gra.Posun_Key(x, y); }
+            if (e.KeyCode == Keys.NumPad4) { Gra.Posun_Key(-x, 0); }
+            if (e.KeyCode == Keys.NumPad6) { Gra.Posun_Key(x, 0); }
+            if (e.KeyCode == Keys.NumPad7) { Gra.Posun_Key(-x, -y); }
+            if (e.KeyCode == Keys.NumPad8) { Gra.Posun_Key(0, -y); }
+            if (e.KeyCode == Keys.NumPad9) { Gra.Posun_Key(x, -y); }
+            if (e.KeyCode == Keys.Add) { Gra.MouseWheel(120, xPic.Height / 2, xPic.Width / 2); }
+            if (e.KeyCode == Keys.Subtract) { Gra.MouseWheel(-120, xPic.Height / 2, xPic.Width / 2); }
+            if (e.KeyCode == Keys.Enter) { xPic.Refresh(); }
+            if (e.KeyCode == Keys.Escape) { Klik = false; Gra.SELBool(false); Gra.AKTBool(false); }
             xPic.Refresh();
         }/*END Okna.OnKeyDown*/
 
@@ -1832,7 +1831,7 @@ namespace Project16
             {/*1540*/
                 Tee = (oa + oc + op + oh) / 2;
             }/*END*/
-            if (Tee == 0) { return 0; } else { return 273.15d + Tee; }
+            if (Tee == 0) { return 0; } else { return Fce.Kelvin + Tee; }
         }/*END Okna.Tokkk*/
 
         private void Solu_1()//Vrátí tepelná pole na hodnoty Tepoty
@@ -1860,7 +1859,7 @@ namespace Project16
                     {/*1560*/
                         // A cell with a nonzero source power shows that power. Any other cell
                         // shows half the sum of the absolute flows through its four faces. The
-                        // value is stored offset by 273.15 so the shared Kelvin-to-Celsius display
+                        // value is stored offset by Fce.Kelvin so the shared Kelvin-to-Celsius display
                         // subtracts it back. For example, face flows of 3, 1, 2 and 0 give 3,
                         // stored as 276.15. A cell with zero flow stays 0 and is treated as empty.
                         PoleTOK[r, c] = (float)Tokkk(r, c);
@@ -2099,11 +2098,11 @@ namespace Project16
                     if (stb != 0)
                     {/*176 OKRAJOVÁ PODMÍNKA*/
                         double QX = 1;
-                        xBar.Panels[1].Text = " " + Fce.F_Tep(Pole.OKR_Teplota[stb]) + " (" + (Pole.OKR_Teplota[stb] - Gra.Tok_OKR(kde1.Y, kde1.X, ref QX) / (QX * Pole.OKR_Alfa[stb]) - 273.15f).ToString("F2") + ")";
+                        xBar.Panels[1].Text = " " + Fce.F_Tep(Pole.OKR_Teplota[stb]) + " (" + (Pole.OKR_Teplota[stb] - Gra.Tok_OKR(kde1.Y, kde1.X, ref QX) / (QX * Pole.OKR_Alfa[stb]) - Fce.Kelvin).ToString("F2") + ")";
                     }/*END*/
                     else
                     {/*186 TEPLOTNÍ POLE*/
-                        xBar.Panels[1].Text = " " + (Pole.TMP[kde1.Y, kde1.X] - 273.15f).ToString("F3") + Fce.JEDN + " (" + (tep - 273.15f).ToString("F3") + Fce.JEDN + ")";
+                        xBar.Panels[1].Text = " " + (Pole.TMP[kde1.Y, kde1.X] - Fce.Kelvin).ToString("F3") + Fce.JEDN + " (" + (tep - Fce.Kelvin).ToString("F3") + Fce.JEDN + ")";
                     }/*END*/
                 }/*END*/
                 {/*188 POPISKY MIMO OKRAJOVÉ PODMÍNKY*/
@@ -2279,8 +2278,8 @@ namespace Project16
             txt[19] = OkrTok1(); txt[20] = OkrTok2(); txt[21] = OkrTmp(); txt[22] = OkrAlf();
             txt[23] = ZdrNaz(); txt[24] = ZdrBar(); txt[25] = ZdrPoc(); txt[26] = ZdrWat1();
             txt[27] = ZdrWat2(); txt[28] = ZdrWat3();
-            txt[29] = (Fce.Tep_Max(Pole.TMP) - 273.15f).ToString("F3");
-            txt[30] = (Fce.Tep_Min(Pole.TMP) - 273.15f).ToString("F3");
+            txt[29] = (Fce.Tep_Max(Pole.TMP) - Fce.Kelvin).ToString("F3");
+            txt[30] = (Fce.Tep_Min(Pole.TMP) - Fce.Kelvin).ToString("F3");
             txt[31] = PovrchMaxT();
             txt[32] = PovrchMinT();
             txt[33] = Math.Abs(Pole.KritKonv).ToString("E0");
@@ -2292,10 +2291,10 @@ namespace Project16
             txt[39] = Toks(4).ToString("F2");
             txt[40] = mat.ToString("# ##0");
             // If no boundary was found, the sentinel stays in place and prints as -273.15.
-            if (MaxTp == float.MinValue) { txt[41] = (-273.15f).ToString("F2"); }
-            else { txt[41] = (MaxTp - 273.15f).ToString("F2"); }
-            if (MinTp == float.MaxValue) { txt[42] = (-273.15f).ToString("F2"); }
-            else { txt[42] = (MinTp - 273.15f).ToString("F2"); }
+            if (MaxTp == float.MinValue) { txt[41] = (-Fce.Kelvin).ToString("F2"); }
+            else { txt[41] = (MaxTp - Fce.Kelvin).ToString("F2"); }
+            if (MinTp == float.MaxValue) { txt[42] = (-Fce.Kelvin).ToString("F2"); }
+            else { txt[42] = (MinTp - Fce.Kelvin).ToString("F2"); }
             txt[43] = asdr;
             if (Math.Abs(Pole.KritKonv) < 0.02f)
             { txt[44] = "splněno"; }
@@ -2874,7 +2873,7 @@ namespace Project16
 
             public DlgLinCin(double teplota, double alfa, uint pocet, double delka, double watt)
             {
-                Teplota = teplota - 273.15f;
+                Teplota = teplota - Fce.Kelvin;
                 Alfa = alfa;
                 Pocet = pocet;
                 Delka = delka;

@@ -1576,7 +1576,7 @@ namespace Project16
 						}
 						else
 						{
-							Axe.Vector[ AC ] = 273.15;
+							Axe.Vector[ AC ] = Fce.Kelvin;
 						}
 					}
 				}
