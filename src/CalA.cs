@@ -501,7 +501,7 @@ public class Katalog {
     Pismo = new System.Drawing.Font("Arial", (float)(Vyska * 0.8));
 	for (i = 0; i <= PocetVodorovnychCar; ++i) {
 	  g.DrawString((TempStart - (TempStep * i) - Fce.Kelvin).ToString("### ### ##0.00") + Fce.JEDN, Pismo, Stetec, 40, 
-	                ((float)(Index + i * Mezera)));
+	                (Index + i * Mezera));
 	}
 	Pismo.Dispose();
 	Stetec.Dispose();

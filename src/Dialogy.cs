@@ -135,11 +135,11 @@ namespace Project16
 		{
 			// The divisions below run in float, so very large stored values can lose their last
 			// digits before reaching the boxes.
-			float PozMez	= (float) DecimPlace ;
+			float PozMez	= DecimPlace ;
 			// DecimValue.X seeds the box under DotY and DecimValue.Y the box under DotX. On
 			// return, Res.X is read from the DotX box and Res.Y from the DotY box.
-			float DataY		= (float) DecimValue.X ;
-			float DataZ		= (float) DecimValue.Y ;
+			float DataY		= DecimValue.X ;
+			float DataZ		= DecimValue.Y ;
 			// With Teplo the input is hundredths of a kelvin and is shown in Celsius. For example,
 			// with DecimPlace 100, 29315 becomes 2000 and shows as 20.00.
 			if (Teplo) {DataY = DataY - 27315 ;}
@@ -319,7 +319,7 @@ namespace Project16
 			if (Okno.ShowDialog ()  == DialogResult.OK)
 			{
 				// Decimal to float conversion can round values with many significant digits.
-				return (float) ((Single) NuBox.Value) ;
+				return (float) NuBox.Value ;
 			}
 			return Def ;
 		}

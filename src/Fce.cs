@@ -93,7 +93,7 @@ namespace Project16
 		}
 		public static float F_Tep(string Tep)
 		{
-			string Obrat = ((string)(Tep + Kelvin)).Substring(3, Tep.Length - 5);
+			string Obrat = (Tep + Kelvin).Substring(3, Tep.Length - 5);
 			char Minus = Obrat[1];
 			if (Minus == '-')
 			{
@@ -324,7 +324,7 @@ namespace Project16
 		{
 			// Colour steps per degree. Subtracting 0.001 stops division by zero when TepMax equals
 			// TepMin, and keeps Tep = TepMin just inside the scale.
-			float p = (float)BarevDo1020 / (TepMax - TepMin - 0.001f);//pomer :1020 / rozsah do 1020
+			float p = BarevDo1020 / (TepMax - TepMin - 0.001f);//pomer :1020 / rozsah do 1020
 			// The distance is measured down from TepMax, so the hottest value gives 0 (dark red)
 			// and colder values move toward blue. A Tep above TepMax gives a negative c and stays
 			// black.
@@ -448,7 +448,7 @@ namespace Project16
 		/// <returns>Průměr teplot v K</returns>
 		public static float Tep_Mean(float[,] Pole)
 		{
-			double MeanTep = (double)0;
+			double MeanTep = 0;
 			uint Count = 0;
 			for (int x = 0; x < Pole.GetLength(0); x++)
 			{
@@ -463,7 +463,7 @@ namespace Project16
 					}
 				}
 			}
-			if (Count > 0) return (float)(MeanTep / Count); else return (float)(0);
+			if (Count > 0) return (float)(MeanTep / Count); else return 0;
 		}
 		#endregion
 		#region Převody Uhlů

@@ -493,7 +493,7 @@ namespace Project16
 							{
 								if(TextSize > 1)
 								{
-									g.DrawString(OkrID.ToString(), Pisma, brush01, (float)(Pole.mX - 1), 0, SF);
+									g.DrawString(OkrID.ToString(), Pisma, brush01, Pole.mX - 1, 0, SF);
 									g.DrawString(NeStac,           Pisma, brush01, 0, 0);
 									// The boundary temperature is stored in kelvin and shown in
 									// °C, hence the subtraction of Fce.Kelvin.
@@ -617,7 +617,7 @@ namespace Project16
 								//Tisk ID + výkonu pomocí metod pro kreslení textu
 								if(TextSize > 1)
 								{
-									g.DrawString(ZdrID.ToString(), Pisma, brush01, (float)(Pole.mX - 1), 0, SF);
+									g.DrawString(ZdrID.ToString(), Pisma, brush01, Pole.mX - 1, 0, SF);
 									g.DrawString("Q = " + (Pole.ZDR_Vykon[ZdrID]).ToString("F2"),              Pisma, brush02, 0, (3 * Pole.mY)/7);
 								}
 								else
@@ -1069,9 +1069,9 @@ namespace Project16
 
 			//Jakou hodoty (pol.) se má přebarvit
 			byte ID = 0;
-			if(Oblast[0,(int)MysUp.Y,(int)MysUp.X] != 0)
+			if(Oblast[0,MysUp.Y,MysUp.X] != 0)
 			{
-				ID = Oblast[0,(int)MysUp.Y,(int)MysUp.X];
+				ID = Oblast[0,MysUp.Y,MysUp.X];
 			}
 
 			//Nová oblast musí být barevně odlišena - počáteční bod.
@@ -1110,7 +1110,7 @@ namespace Project16
 			// The clicked cell is the seed of the fill. BYLO starts as a copy of Bylo, so only the
 			// seed is marked as reached but not blocked, and ToolSous spreads outward from cells
 			// in that state.
-			BYLO[(int)MysUp.Y,(int)MysUp.X] = true;
+			BYLO[MysUp.Y,MysUp.X] = true;
 
 			bool Pom, Konec;
 			Konec = true;

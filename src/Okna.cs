@@ -363,9 +363,9 @@ namespace Project16
                 float QN = 0;
                 int csl = 0;
                 int rdk = 0;
-                for (int r = (0); r < Pole.rY; r++)
+                for (int r = 0; r < Pole.rY; r++)
                 {/*380*/
-                    for (int c = (0); c < Pole.rX; c++)
+                    for (int c = 0; c < Pole.rX; c++)
                     {/*382*/
                         if (Pole.OKR[0, r, c] == o)
                         {/*384*/
@@ -587,9 +587,9 @@ namespace Project16
         public double Toks(Byte c0123) //0=Q1,1=Q2,2=Q3,3=Q4,4=Qres,7=Qabs,jinak Qrel
         {/*524*/
             double Q1 = 0, Q2 = 0, Q3 = 0, Q4 = 0, QX = 0;
-            for (int r = (0); r < Pole.rY; r++)
+            for (int r = 0; r < Pole.rY; r++)
             {/*526*/
-                for (int c = (0); c < Pole.rX; c++)
+                for (int c = 0; c < Pole.rX; c++)
                 {/*528*/
                     float tok1 = Gra.Tok_OKR(r, c, ref QX);
                     if (tok1 > 0) { Q1 = Q1 + tok1; } else { Q2 = Q2 + tok1; }
@@ -1410,7 +1410,7 @@ namespace Project16
         private void aSip(object sender, EventArgs e)
         {/*1218*/
             Dialogy NovyDlg = new Dialogy();
-            Pole.TokySize = (int)NovyDlg.Float("Velikost šipky tepelného toku", (float)Pole.TokySize,
+            Pole.TokySize = (int)NovyDlg.Float("Velikost šipky tepelného toku", Pole.TokySize,
                 1, 999, 0, 1, "Calculation Area");
             xPic.Refresh();
         }/*END Okna.aSip*/
@@ -1589,9 +1589,9 @@ namespace Project16
             // rZ-1, is dropped.
             for (int z = Pole.rZ - 1; z > 0; z--)
             {/*1369*/
-                for (int r = (0); r < Pole.rY; r++)
+                for (int r = 0; r < Pole.rY; r++)
                 {/*1371*/
-                    for (int c = (0); c < Pole.rX; c++)
+                    for (int c = 0; c < Pole.rX; c++)
                     {/*1373*/
                         Pole.MAT[z, r, c] = Pole.MAT[z - 1, r, c];
                         Pole.OKR[z, r, c] = Pole.OKR[z - 1, r, c];
@@ -1612,20 +1612,20 @@ namespace Project16
             byte[,] napo = new byte[Pole.rY, Pole.rX];
             byte[,] napz = new byte[Pole.rY, Pole.rX];
 
-            for (int r = (0); r < Pole.rY; r++)
+            for (int r = 0; r < Pole.rY; r++)
             {/*1385*/
-                for (int c = (0); c < Pole.rX; c++)
+                for (int c = 0; c < Pole.rX; c++)
                 {/*1387*/
                     napm[r, c] = Pole.MAT[0, r, c];
                     napo[r, c] = Pole.OKR[0, r, c];
                     napz[r, c] = Pole.ZDR[0, r, c];
                 }/*END*/
             }/*END*/
-            for (int z = (0); z < Pole.rZ - 1; z++)
+            for (int z = 0; z < Pole.rZ - 1; z++)
             {/*1392*/
-                for (int r = (0); r < Pole.rY; r++)
+                for (int r = 0; r < Pole.rY; r++)
                 {/*1394*/
-                    for (int c = (0); c < Pole.rX; c++)
+                    for (int c = 0; c < Pole.rX; c++)
                     {/*1396*/
                         Pole.MAT[z, r, c] = Pole.MAT[z + 1, r, c];
                         Pole.OKR[z, r, c] = Pole.OKR[z + 1, r, c];
@@ -1633,9 +1633,9 @@ namespace Project16
                     }/*END*/
                 }/*END*/
             }/*END*/
-            for (int r = (0); r < Pole.rY; r++)
+            for (int r = 0; r < Pole.rY; r++)
             {/*1401*/
-                for (int c = (0); c < Pole.rX; c++)
+                for (int c = 0; c < Pole.rX; c++)
                 {/*1403*/
                     Pole.MAT[Pole.rZ - 1, r, c] = napm[r, c];
                     Pole.OKR[Pole.rZ - 1, r, c] = napo[r, c];
@@ -1656,9 +1656,9 @@ namespace Project16
             byte[,] napm = new byte[Pole.rY, Pole.rX];
             byte[,] napo = new byte[Pole.rY, Pole.rX];
             byte[,] napz = new byte[Pole.rY, Pole.rX];
-            for (int r = (0); r < Pole.rY; r++)
+            for (int r = 0; r < Pole.rY; r++)
             {/*1413*/
-                for (int c = (0); c < Pole.rX; c++)
+                for (int c = 0; c < Pole.rX; c++)
                 {/*1415*/
                     napm[r, c] = Pole.MAT[Pole.rZ - 1, r, c];
                     napo[r, c] = Pole.OKR[Pole.rZ - 1, r, c];
@@ -1667,9 +1667,9 @@ namespace Project16
             }/*END*/
             for (int z = Pole.rZ - 1; z > 0; z--)
             {/*1420*/
-                for (int r = (0); r < Pole.rY; r++)
+                for (int r = 0; r < Pole.rY; r++)
                 {/*1422*/
-                    for (int c = (0); c < Pole.rX; c++)
+                    for (int c = 0; c < Pole.rX; c++)
                     {/*1424*/
                         Pole.MAT[z, r, c] = Pole.MAT[z - 1, r, c];
                         Pole.OKR[z, r, c] = Pole.OKR[z - 1, r, c];
@@ -1677,9 +1677,9 @@ namespace Project16
                     }/*END*/
                 }/*END*/
             }/*END*/
-            for (int r = (0); r < Pole.rY; r++)
+            for (int r = 0; r < Pole.rY; r++)
             {/*1429*/
-                for (int c = (0); c < Pole.rX; c++)
+                for (int c = 0; c < Pole.rX; c++)
                 {/*1431*/
                     Pole.MAT[0, r, c] = napm[r, c];
                     Pole.OKR[0, r, c] = napo[r, c];
@@ -2139,9 +2139,9 @@ namespace Project16
                 float cm = Pole.MetrX * Pole.MetrY;
                 int st = 0;
                 int minx = Pole.rX, maxx = 0, miny = Pole.rY, maxy = 0;
-                for (int r = (0); r < Pole.rY; r++)
+                for (int r = 0; r < Pole.rY; r++)
                 {/*173*/
-                    for (int c = (0); c < Pole.rX; c++)
+                    for (int c = 0; c < Pole.rX; c++)
                     {/*175*/
                         if (Pole.AKT[r, c] == true)
                         {/*177*/
@@ -2324,12 +2324,12 @@ namespace Project16
         {/*1845*/
             // Boundary indices 0..SumMOB are spread across the whole colour ramp, using SumMOB
             // steps.
-            return GetColor((float)SumMOB, 0, (float)podm, SumMOB);
+            return GetColor(SumMOB, 0, podm, SumMOB);
         }/*END Okna.GetOKR*/
 
         private Color GetZDR(byte podm)
         {/*1849*/
-            return GetColor((float)SumMZB + 1, 0, (float)podm, SumMZB + 1);
+            return GetColor(SumMZB + 1, 0, podm, SumMZB + 1);
         }/*END Okna.GetZDR*/
 
         /// <summary>
@@ -2388,10 +2388,10 @@ namespace Project16
             float QMin = float.MaxValue;
             double Applikace = 0;
             double tempQX = 0;
-            int sloC = 0, sloMin = (Pole.rX), sloMax = 0, radMin = (Pole.rY), radMax = 0;
-            for (int r = (0); r < Pole.rY; r++)
+            int sloC = 0, sloMin = Pole.rX, sloMax = 0, radMin = Pole.rY, radMax = 0;
+            for (int r = 0; r < Pole.rY; r++)
             {/*1896*/
-                for (int c = (0); c < Pole.rX; c++)
+                for (int c = 0; c < Pole.rX; c++)
                 {/*1898*/
                     if (Pole.SEL[r, c] == true)
                     {/*1900*/
@@ -2456,13 +2456,13 @@ namespace Project16
             float QMin = float.MaxValue;
             double Applikace = 0;
             double tempQX = 0;
-            int sloC = 0, sloMin = (Pole.rX), sloMax = 0, radMin = (Pole.rY), radMax = 0;
+            int sloC = 0, sloMin = Pole.rX, sloMax = 0, radMin = Pole.rY, radMax = 0;
             float TeMF1N = float.MaxValue;
             float TeMF1X = float.MinValue;
             double QTep2 = 0;
-            for (int r = (0); r < Pole.rY; r++)
+            for (int r = 0; r < Pole.rY; r++)
             {/*1945*/
-                for (int c = (0); c < Pole.rX; c++)
+                for (int c = 0; c < Pole.rX; c++)
                 {/*1947*/
                     if (Pole.SEL[r, c] == true)
                     {/*1949*/
@@ -2540,12 +2540,12 @@ namespace Project16
             double QCelk = 0;
             float QMax = float.MinValue;
             float QMin = float.MaxValue;
-            int sloC = 0, sloMin = (Pole.rX), sloMax = 0, radMin = (Pole.rY), radMax = 0;
+            int sloC = 0, sloMin = Pole.rX, sloMax = 0, radMin = Pole.rY, radMax = 0;
             double TeplotaIN = 0;
             double TeplotaOUT = 0;
-            for (int r = (0); r < Pole.rY; r++)
+            for (int r = 0; r < Pole.rY; r++)
             {/*1996*/
-                for (int c = (0); c < Pole.rX; c++)
+                for (int c = 0; c < Pole.rX; c++)
                 {/*1998*/
                     if (Pole.SEL[r, c] == true)
                     {/*2000*/
@@ -2620,12 +2620,12 @@ namespace Project16
                 float alflam = Pole.OKR_Alfa[bc];
                 float lam1, lam2, lam3, lam4;
                 float tem = Pole.OKR_Teplota[bc];
-                float qok = (float)0;
+                float qok = 0;
                 int csl = 0;
                 int rd = 0;
-                for (int r = (0); r < Pole.rY; r++)
+                for (int r = 0; r < Pole.rY; r++)
                 {/*2063*/
-                    for (int c = (0); c < Pole.rX; c++)
+                    for (int c = 0; c < Pole.rX; c++)
                     {/*2065*/
                         if (Pole.OKR[0, r, c] == bc)
                         {/*2067*/
@@ -2698,13 +2698,13 @@ namespace Project16
             {
                 float lam1, lam2, lam3, lam4;
                 float QT = Pole.ZDR_Vykon[bc];
-                float qok = (float)0;
+                float qok = 0;
                 int csl = 0;
                 int rd = 0;
                 int pocZ = 0;
-                for (int r = (0); r < Pole.rY; r++)
+                for (int r = 0; r < Pole.rY; r++)
                 {/*2139*/
-                    for (int c = (0); c < Pole.rX; c++)
+                    for (int c = 0; c < Pole.rX; c++)
                     {/*2141*/
                         if (Pole.ZDR[0, r, c] == bc)
                         {/*2143*/
@@ -2743,9 +2743,9 @@ namespace Project16
         { //TEPELNÉ PODMÍNKY
             double Q1 = 0; double Q2 = 0; double Q3 = 0; double Q4 = 0; double QX = 0;
             int mat = 0; int obr = 0; int pod = 0;
-            for (int r = (0); r < Pole.rY; r++)
+            for (int r = 0; r < Pole.rY; r++)
             {/*2198*/
-                for (int c = (0); c < Pole.rX; c++)
+                for (int c = 0; c < Pole.rX; c++)
                 {/*2200*/
                     {/*2202*/
                         float tok1 = Gra.Tok_OKR(r, c, ref QX);
