@@ -1726,7 +1726,6 @@ namespace Project16
                         else { Td = Tn; }
                         double dx = Tp - Tf;
                         double dy = Td - Tml;
-                        double df = Math.Sqrt(dx * dx + dy * dy);
                         Pole.ANGLE[r, c] = Fce.AngleToByte(Fce.Angle(dx, dy));
                     }/*END*/
                 }/*END*/
@@ -1743,7 +1742,7 @@ namespace Project16
             niceLabel.Dock = DockStyle.Bottom;
             xForm.Controls.Add(niceLabel);
             niceLabel.Height = 5 * niceLabel.Font.Height;
-            Plus Class = new Plus(Pole, niceLabel, Err.Value, Iter.Value, false);
+            new Plus(Pole, niceLabel, Err.Value, Iter.Value, false);
             TepToky();
             Solution();
             niceLabel.Hide();
@@ -1772,7 +1771,7 @@ namespace Project16
             xForm.Controls.Add(prgB2);
             // The Solver constructor runs the solve and reports progress in the two temporary
             // bars, which are disposed as soon as it returns.
-            Solver Class = new Solver(Pole, prgB1, prgB2, Automat);
+            new Solver(Pole, prgB1, prgB2, Automat);
             prgB1.Dispose();
             prgB2.Dispose();
             if (Automat == false) { TepToky(); Solution(); }
@@ -1809,7 +1808,7 @@ namespace Project16
             niceLabel.Dock = DockStyle.Bottom;
             xForm.Controls.Add(niceLabel);
             niceLabel.Height = 5 * niceLabel.Font.Height;
-            Plus Class = new Plus(Pole, niceLabel, Err.Value, Iter.Value, true);
+            new Plus(Pole, niceLabel, Err.Value, Iter.Value, true);
             niceLabel.Hide();
             niceLabel.Dispose();
             AutomatVYP();

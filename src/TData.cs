@@ -152,8 +152,6 @@ namespace Project16
             this.mX = 4;
             this.mY = 4;
 
-            // This line reads a length and has no effect on the state.
-            this.TMP.GetLength(0);
             //rozměry
             this.MAT = null;
             this.MAT = new byte[this.rZ, this.rY, this.rX]; 
