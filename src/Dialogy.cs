@@ -139,11 +139,11 @@ namespace Project16
 			// DecimValue.X seeds the box under DotY and DecimValue.Y the box under DotX. On
 			// return, Res.X is read from the DotX box and Res.Y from the DotY box.
 			float DataY		= DecimValue.X ;
-			float DataZ		= DecimValue.Y ;
+			float DataX		= DecimValue.Y ;
 			// With Teplo the input is hundredths of a kelvin and is shown in Celsius. For example,
 			// with DecimPlace 100, 29315 becomes 2000 and shows as 20.00.
 			if (Teplo) {DataY = DataY - 27315 ;}
-			if (Teplo) {DataZ = DataZ - 27315 ;} 
+			if (Teplo) {DataX = DataX - 27315 ;} 
 			
 			//********************************************
 			Form    Okno = new Form () ;
@@ -193,11 +193,11 @@ namespace Project16
 			MainY.Text				= DotY ; 
 			Left.Controls.Add(MainY) ;
 			
-			Label MainZ				= new Label () ;
-			MainZ.Dock				= DockStyle.Top ;
-			MainZ.TextAlign			= ContentAlignment.MiddleLeft ;
-			MainZ.Text				= DotX ; 
-			Left.Controls.Add(MainZ) ;
+			Label MainX				= new Label () ;
+			MainX.Dock				= DockStyle.Top ;
+			MainX.TextAlign			= ContentAlignment.MiddleLeft ;
+			MainX.Text				= DotX ; 
+			Left.Controls.Add(MainX) ;
 			
 			NumericUpDown NuBoxY	= new NumericUpDown () ;
 			NuBoxY.Dock				= DockStyle.Top ;
@@ -210,15 +210,15 @@ namespace Project16
 			NuP.Controls.Add(NuBoxY) ;
 			NuBoxY.TabIndex = 1;
 			
-			NumericUpDown NuBoxZ	= new NumericUpDown () ;
-			NuBoxZ.Dock				= DockStyle.Top ;
-			NuBoxZ.ThousandsSeparator= true ;
-			NuBoxZ.Maximum			= DecimMAX ;
-			NuBoxZ.DecimalPlaces	= (int) Math.Log10(DecimPlace) ;
-			NuBoxZ.Increment		= 1 ;			
-			NuP.Controls.Add(NuBoxZ) ;
+			NumericUpDown NuBoxX	= new NumericUpDown () ;
+			NuBoxX.Dock				= DockStyle.Top ;
+			NuBoxX.ThousandsSeparator= true ;
+			NuBoxX.Maximum			= DecimMAX ;
+			NuBoxX.DecimalPlaces	= (int) Math.Log10(DecimPlace) ;
+			NuBoxX.Increment		= 1 ;			
+			NuP.Controls.Add(NuBoxX) ;
 			// TabIndex 0 on the X box puts focus there first, even though the Y box is above it.
-			NuBoxZ.TabIndex = 0;
+			NuBoxX.TabIndex = 0;
 			
 			Panel Nastroje			= new Panel () ;
 			Nastroje.BackColor		= Color.FromArgb(240,240,240) ;
@@ -250,21 +250,21 @@ namespace Project16
 			if (Teplo) {NuBoxY.Minimum= new decimal (27315,0,0,true,2) ;}
 			else       {NuBoxY.Minimum= (decimal) (1 / PozMez) ;			}
 			
-			if (Teplo) {NuBoxZ.Minimum= new decimal (27315,0,0,true,2) ;}
-			else       {NuBoxZ.Minimum= (decimal) (1 / PozMez) ;			}
+			if (Teplo) {NuBoxX.Minimum= new decimal (27315,0,0,true,2) ;}
+			else       {NuBoxX.Minimum= (decimal) (1 / PozMez) ;			}
 
 			// Throws if the scaled value is above DecimMAX or below the minimum set above.
 			NuBoxY.Value			= (decimal) (DataY / PozMez) ;
-			NuBoxZ.Value			= (decimal) (DataZ / PozMez) ;		
+			NuBoxX.Value			= (decimal) (DataX / PozMez) ;		
 				
 			if (Okno.ShowDialog ()    == DialogResult.OK)
 			{
 				Point Res	= new Point (0,0) ;
-				Res.X			= (int) (NuBoxZ.Value * DecimPlace) ;
+				Res.X			= (int) (NuBoxX.Value * DecimPlace) ;
 				Res.Y			= (int) (NuBoxY.Value * DecimPlace) ;
 				// Adds 273.15 back and rescales. For example, 20.00 °C with DecimPlace 100 gives
 				// (20 + 273.15) * 100 = 29315.
-				if (Teplo) {Res.X = (int) ((NuBoxZ.Value + new decimal (27315,0,0,false,2)) * DecimPlace);}
+				if (Teplo) {Res.X = (int) ((NuBoxX.Value + new decimal (27315,0,0,false,2)) * DecimPlace);}
 				if (Teplo) {Res.Y = (int) ((NuBoxY.Value + new decimal (27315,0,0,false,2)) * DecimPlace);}				
 				return Res ;
 			}

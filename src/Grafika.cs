@@ -40,7 +40,7 @@ namespace Project16
 		public Point MouseMove;
 
 		/// <summary>
-		/// Spodní levý roh grafiky
+		/// Levý horní roh grafiky
 		/// </summary>
 		private Point LH = new Point(0,0);
 		/// <summary>
@@ -419,8 +419,8 @@ namespace Project16
 
 			// Each cell is rendered into a bitmap one pixel smaller than the cell, then copied
 			// inside the grid lines at +1 offset, so the grid outline is not painted over.
-			Bitmap PomByte = new Bitmap(Pole.mX - 1, Pole.mY - 1);
-			Graphics g = Graphics.FromImage(PomByte);
+			Bitmap PomObrazek = new Bitmap(Pole.mX - 1, Pole.mY - 1);
+			Graphics g = Graphics.FromImage(PomObrazek);
 
 			Font Pisma = new Font("Arial", 1);
 			// The text size is one seventh of the smaller cell side. At 7 pixels or less a cross
@@ -509,7 +509,7 @@ namespace Project16
 								Bylo[iy,ix] = true;
 							}
 
-							G.DrawImage(PomByte, ix * Pole.mX + StartX + 1, iy * Pole.mY + StartY + 1, Pole.mX - 1, Pole.mY - 1);
+							G.DrawImage(PomObrazek, ix * Pole.mX + StartX + 1, iy * Pole.mY + StartY + 1, Pole.mX - 1, Pole.mY - 1);
 						}
 					}
 				}
@@ -522,7 +522,7 @@ namespace Project16
 			
 			Bylo = null;
 			g.Dispose();
-			PomByte.Dispose();
+			PomObrazek.Dispose();
 			Pisma.Dispose();
 			SF.Dispose();
 			Pero.Dispose();
@@ -538,8 +538,8 @@ namespace Project16
 		public void DrawZDR(bool Vystup)
 		{
 			LHaPD();
-			Bitmap PomByte = new Bitmap(Pole.mX - 1, Pole.mY - 1);
-			Graphics g = Graphics.FromImage(PomByte);
+			Bitmap PomObrazek = new Bitmap(Pole.mX - 1, Pole.mY - 1);
+			Graphics g = Graphics.FromImage(PomObrazek);
 
 			Font Pisma = new Font("Arial", 1);
 			int TextSize = Fce.MinMax(Pole.mX, Pole.mY).X / 7;
@@ -628,7 +628,7 @@ namespace Project16
 								Bylo[iy,ix] = true;
 							}
 							
-							G.DrawImage(PomByte, ix * Pole.mX + StartX + 1, iy * Pole.mY + StartY + 1, Pole.mX - 1, Pole.mY - 1);
+							G.DrawImage(PomObrazek, ix * Pole.mX + StartX + 1, iy * Pole.mY + StartY + 1, Pole.mX - 1, Pole.mY - 1);
 						}
 					}
 				}
@@ -640,7 +640,7 @@ namespace Project16
 			}
 			Bylo = null;
 			g.Dispose();
-			PomByte.Dispose();
+			PomObrazek.Dispose();
 			Pisma.Dispose();
 			SF.Dispose();
 			Pero.Dispose();
@@ -697,10 +697,10 @@ namespace Project16
 					{
 						if(PD.Y >= iy & iy >= LH.Y & PD.X >= ix & ix >= LH.X)
 						{
-							int Ham = Pole.TokySize * (Fce.MinMax(Pole.mX, Pole.mY).X / 2);
+							int Delka = Pole.TokySize * (Fce.MinMax(Pole.mX, Pole.mY).X / 2);
 							
-							Point TJ = Fce.Strany(Fce.ByteToAngle(Pole.ANGLE[iy,ix]), Ham);
-							Point ST = Fce.Strany(Fce.ByteToAngle(Pole.ANGLE[iy,ix]), Ham / 5);
+							Point TJ = Fce.Strany(Fce.ByteToAngle(Pole.ANGLE[iy,ix]), Delka);
+							Point ST = Fce.Strany(Fce.ByteToAngle(Pole.ANGLE[iy,ix]), Delka / 5);
 							
 							int X = ix * Pole.mX + StartX + (Pole.mX / 2);
 							int Y = iy * Pole.mY + StartY + (Pole.mY / 2);

@@ -41,7 +41,7 @@ namespace Project16
 		private gErr   gERR=new gErr();		// Класа приказа поља Грешка
 
 		private TData TDat;					// Садржај *.cla фајла
-		private Panel PPPP;					// Панел на левој страни са приказом Температура[K] & Грешка
+		private Panel LevyPanel;				// Панел на левој страни са приказом Температура[K] & Грешка
 		private ArrayList Seznam;			// Нестационарна листа података
 		private Splitter BB,SP,LL;			// Разделници
 
@@ -470,9 +470,9 @@ namespace Project16
 		/// <summary>
 		/// Конструктор класе
 		/// </summary>
-		public NewNoS(TData tdada)
+		public NewNoS(TData tdata)
 		{
-			TDat=tdada;
+			TDat=tdata;
 			//++ Параметри форме
 			Text="CalA - Řízený výpočet";
 			Size=new Size(900,600);
@@ -492,14 +492,14 @@ namespace Project16
 			//++ Леви разделник
 			SP=new Splitter();SP.Dock=DockStyle.Left;this.Controls.Add(SP);
 			//++ Леви панел (Графика Температура и Графика резидуала)
-			PPPP=new Panel();PPPP.Dock=DockStyle.Left;this.Controls.Add(PPPP);
+			LevyPanel=new Panel();LevyPanel.Dock=DockStyle.Left;this.Controls.Add(LevyPanel);
 			//++ Панел 1 Температура
-			gTMP.Dock=DockStyle.Fill;PPPP.Controls.Add(gTMP);
-			LL=new Splitter();LL.Dock=DockStyle.Bottom;PPPP.Controls.Add(LL);
+			gTMP.Dock=DockStyle.Fill;LevyPanel.Controls.Add(gTMP);
+			LL=new Splitter();LL.Dock=DockStyle.Bottom;LevyPanel.Controls.Add(LL);
 			//++ Панел 2 Резидуал
-			gERR.Dock=DockStyle.Bottom;PPPP.Controls.Add(gERR);
+			gERR.Dock=DockStyle.Bottom;LevyPanel.Controls.Add(gERR);
 			gERR.Height=ClientSize.Height/2;Texx.Height=ClientSize.Height/2;
-			PPPP.Width=(2*ClientSize.Width)/5;
+			LevyPanel.Width=(2*ClientSize.Width)/5;
 			//++ Уводни текст
 			Texx.LB.Vloz ("");
 			Texx.LB.Vloz (">>>>  C A L C U L A T I O N    A R E A  <<<<");
@@ -537,7 +537,7 @@ namespace Project16
 		{
 			gERR.Height=ClientSize.Height/2;
 			Texx.Height=(2*ClientSize.Height)/5;
-			PPPP.Width=(2*ClientSize.Width)/5;
+			LevyPanel.Width=(2*ClientSize.Width)/5;
 		}
 		/// <summary>
 		/// Учитава нестационарне податке из *.csv фајла
@@ -963,15 +963,15 @@ namespace Project16
 					e.Graphics.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
 					// Cell size in pixels is the smaller of the width and height scale, leaving
 					// room for the legend.
-					float mtib=Math.Min((Width-150f)/(Bmp.Width-1),(Height-55f)/(Bmp.Height-1));
-					RectangleF rectangle=new RectangleF(20-mtib/2,50-mtib/2,mtib*Bmp.Width,mtib*Bmp.Height);
+					float meritko=Math.Min((Width-150f)/(Bmp.Width-1),(Height-55f)/(Bmp.Height-1));
+					RectangleF rectangle=new RectangleF(20-meritko/2,50-meritko/2,meritko*Bmp.Width,meritko*Bmp.Height);
 					e.Graphics.DrawImage(Bmp,rectangle);
-					double      pokyl=Math.Abs(MinMax.Y-MinMax.X)/4;
-					float       hhhh=(Height-55f)/5;
+					double      krok=Math.Abs(MinMax.Y-MinMax.X)/4;
+					float       vyskaRadku=(Height-55f)/5;
 					for (int I=0;I<5;I++)
 					{
-						e.Graphics.FillRectangle(new SolidBrush(RGB((uint)(127.5F*I))),Width-110,50+hhhh*I,hhhh/2,hhhh-5);
-						e.Graphics.DrawString((MinMax.X+pokyl*I).ToString("E0"),font,new SolidBrush(Color.White),(int)(Width-105+hhhh/2),(int)(50+hhhh*(I+0.3)));
+						e.Graphics.FillRectangle(new SolidBrush(RGB((uint)(127.5F*I))),Width-110,50+vyskaRadku*I,vyskaRadku/2,vyskaRadku-5);
+						e.Graphics.DrawString((MinMax.X+krok*I).ToString("E0"),font,new SolidBrush(Color.White),(int)(Width-105+vyskaRadku/2),(int)(50+vyskaRadku*(I+0.3)));
 					}
 				}
 			}
@@ -1023,18 +1023,18 @@ namespace Project16
 							if (i<field.Y) field.Y=i;
 							if (i>field.Height) field.Height=i;
 						}
-				Bitmap ddd=new Bitmap(field.Width-field.X+1,field.Height-field.Y+1);
+				Bitmap obrazek=new Bitmap(field.Width-field.X+1,field.Height-field.Y+1);
 				float TminT=float.Parse(rozsah.Split('/')[0]);
 				float TmaxT=float.Parse(rozsah.Split('/')[1]);
-				int T__T=int.Parse(rozsah.Split('/')[2]);
+				int pocetBarev=int.Parse(rozsah.Split('/')[2]);
 				for (int j=field.Y;j<=field.Height;j++)
 					for (int i=field.X;i<=field.Width;i++)
 					{
 						float Tepl=pole[j,i];
-						Color Clrr=T1020(TminT,TmaxT,Tepl,T__T);
-						ddd.SetPixel(i-field.X,j-field.Y,Clrr);
+						Color barva=T1020(TminT,TmaxT,Tepl,pocetBarev);
+						obrazek.SetPixel(i-field.X,j-field.Y,barva);
 					}
-				ddd.Save(adres);ddd.Dispose();ddd=null;
+				obrazek.Save(adres);obrazek.Dispose();obrazek=null;
 			}
 			public void CHANGE(float[,] pole)
 			{
@@ -1055,8 +1055,8 @@ namespace Project16
 					for (int J=0;J<pole.GetLength(1);J++)
 						if (pole[I,J]>0)
 							Bmp.SetPixel(I+1,J+1,RGB((uint)(rozsah*(pole[I,J]-MinMax.X))));
-				float mtib=Math.Min((Width-150f)/(Bmp.Width-1),(Height-55f)/(Bmp.Height-1));
-				rect=new RectangleF(20-mtib/2,50-mtib/2,mtib*Bmp.Width,mtib*Bmp.Height);
+				float meritko=Math.Min((Width-150f)/(Bmp.Width-1),(Height-55f)/(Bmp.Height-1));
+				rect=new RectangleF(20-meritko/2,50-meritko/2,meritko*Bmp.Width,meritko*Bmp.Height);
 				Invalidate();
 			}
 			private void onPaint(object sender, PaintEventArgs e)
@@ -1068,12 +1068,12 @@ namespace Project16
 				{
 					e.Graphics.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
 					e.Graphics.DrawImage(Bmp,rect);
-					double      pokyl=Math.Abs(MinMax.Y-MinMax.X)/4;
-					float       hhhh=(Height-55f)/5;
+					double      krok=Math.Abs(MinMax.Y-MinMax.X)/4;
+					float       vyskaRadku=(Height-55f)/5;
 					for (int I=0;I<5;I++)
 					{
-						e.Graphics.FillRectangle(new SolidBrush(RGB((uint)(127.5F*I))),Width-110,50+hhhh*I,hhhh/2,hhhh-5);
-						e.Graphics.DrawString((MinMax.X+pokyl*I).ToString("F2")+"K",font,new SolidBrush(Color.White),(int)(Width-105+hhhh/2),(int)(50+hhhh*(I+0.3)));
+						e.Graphics.FillRectangle(new SolidBrush(RGB((uint)(127.5F*I))),Width-110,50+vyskaRadku*I,vyskaRadku/2,vyskaRadku-5);
+						e.Graphics.DrawString((MinMax.X+krok*I).ToString("F2")+"K",font,new SolidBrush(Color.White),(int)(Width-105+vyskaRadku/2),(int)(50+vyskaRadku*(I+0.3)));
 					}
 				}
 			}

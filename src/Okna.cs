@@ -1814,9 +1814,9 @@ namespace Project16
             AutomatVYP();
         }/*END Okna.AutomatVYP*/
 
-        private double Tokkk(int row, int col)
+        private double TokBunky(int row, int col)
         {/*1525*/
-            double Tee = 0;
+            double Tok = 0;
             double vyk = Math.Abs(Pole.ZDR_Vykon[Pole.ZDR[0, row, col]]);
             double oa = Math.Abs(Gra.TepTokAL(row, col));
             double oc = Math.Abs(Gra.TepTokAP(row, col));
@@ -1824,14 +1824,14 @@ namespace Project16
             double oh = Math.Abs(Gra.TepTokAD(row, col));
             if (vyk != 0)
             {/*1527*/
-                Tee = vyk;
+                Tok = vyk;
             }/*END*/
             else
             {/*1540*/
-                Tee = (oa + oc + op + oh) / 2;
+                Tok = (oa + oc + op + oh) / 2;
             }/*END*/
-            if (Tee == 0) { return 0; } else { return Fce.Kelvin + Tee; }
-        }/*END Okna.Tokkk*/
+            if (Tok == 0) { return 0; } else { return Fce.Kelvin + Tok; }
+        }/*END Okna.TokBunky*/
 
         private void Solu_1()//Vrátí tepelná pole na hodnoty Tepoty
         {/*1544*/
@@ -1861,7 +1861,7 @@ namespace Project16
                         // value is stored offset by Fce.Kelvin so the shared Kelvin-to-Celsius display
                         // subtracts it back. For example, face flows of 3, 1, 2 and 0 give 3,
                         // stored as 276.15. A cell with zero flow stays 0 and is treated as empty.
-                        PoleTOK[r, c] = (float)Tokkk(r, c);
+                        PoleTOK[r, c] = (float)TokBunky(r, c);
                     }/*END*/
                 }/*END*/
                 Pole.TMP = PoleTOK;

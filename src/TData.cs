@@ -736,7 +736,7 @@ namespace Project16
             return xRoz.ToString() + yRoz.ToString() + mm.ToString();
         }
 
-        private string File_Patch(string sName)
+        private string File_Path(string sName)
         {
             string Adresa = "";
             for (int i = sName.Length - 1; i > 0; i--)
@@ -961,23 +961,23 @@ namespace Project16
             try
             {
                 Bitmap B = new Bitmap(Adresa);
-                int Ro = B.Width;
-                int Fi = B.Height;
+                int Sirka = B.Width;
+                int Vyska = B.Height;
                 // With ReSIZE the grid takes the bitmap's width as X and height as Y. Otherwise
                 // the picture is clipped to the current grid.
                 KAT_Null();
                 if (ReSIZE)
-                    ReSize(rZ, Fi, Ro);
+                    ReSize(rZ, Vyska, Sirka);
 
                 KAT_Null();
-                if (Fi > this.rY)
-                    Fi = this.rY;
-                if (Ro > this.rX)
-                    Ro = this.rX;
+                if (Vyska > this.rY)
+                    Vyska = this.rY;
+                if (Sirka > this.rX)
+                    Sirka = this.rX;
 
-                for (int a = 0; a < Fi; a++)
+                for (int a = 0; a < Vyska; a++)
                 {
-                    for (int b = 0; b < Ro; b++)
+                    for (int b = 0; b < Sirka; b++)
                     {
                         // Every distinct colour takes a catalogue slot, so only the first 255
                         // qualifying colours become materials; later ones map to 0.
@@ -1056,7 +1056,7 @@ namespace Project16
                         // Legacy projects always use a 254 × 254 grid, with the catalogue read
                         // from Materialy.txt in the same folder.
                         ReSize(this.rZ, 254, 254);
-                        Database_OLD_Open(File_Patch(Adresa) + "\\Materialy.txt");
+                        Database_OLD_Open(File_Path(Adresa) + "\\Materialy.txt");
                         Projekt_OLD_Open(Adresa);
                         SouborName = Adresa;
                     }
@@ -1094,7 +1094,7 @@ namespace Project16
                     this.Projekt_OLD_Save(SouborName);
                     // The legacy format keeps materials in a separate Materialy.txt next to the
                     // project.
-                    this.Database_OLD_Save(File_Patch(SouborName) + "\\Materialy.txt");
+                    this.Database_OLD_Save(File_Path(SouborName) + "\\Materialy.txt");
                 }
                 else
                     if (File_Pri(SouborName) == "cla")
@@ -1112,7 +1112,7 @@ namespace Project16
                 if (File_Pri(Adresa) == "dat")
                 {
                     this.Projekt_OLD_Save(Adresa);
-                    this.Database_OLD_Save(File_Patch(Adresa) + "\\Materialy.txt");
+                    this.Database_OLD_Save(File_Path(Adresa) + "\\Materialy.txt");
                 }
                 else
                 {
@@ -1147,7 +1147,7 @@ namespace Project16
             else
                 if (File_Pri(Adresa) == "dat")
             {
-                this.Database_OLD_Open(File_Patch(Adresa) + "\\Materialy.txt");
+                this.Database_OLD_Open(File_Path(Adresa) + "\\Materialy.txt");
             }
             D = null;
         }

@@ -505,8 +505,8 @@ namespace Project16
 			for( int iy = 0 ; iy < this.rY ; iy++ )
 			{
 				int Sirka = 0;
-				int Free = 0;
-				int Max = this.rX;
+				int Posledni = 0;
+				int Prvni = this.rX;
 
 				for( int ix = 0 ; ix < this.rX ; ix++ )
 				{
@@ -514,17 +514,17 @@ namespace Project16
 					{
 						this.Rovnic++;
 
-						if( ix < Max )
+						if( ix < Prvni )
 						{
-							Max = ix;
+							Prvni = ix;
 						}
 
-						if( ix > Free )
+						if( ix > Posledni )
 						{
-							Free = ix;
+							Posledni = ix;
 						}
 
-						Sirka = 1 + Free - Max;
+						Sirka = 1 + Posledni - Prvni;
 					}
 				}
 
@@ -537,24 +537,24 @@ namespace Project16
 			for( int ix = 0 ; ix < this.rX ; ix++ )
 			{
 				int Sirka = 0;
-				int Free = 0;
-				int Max = this.rY;
+				int Posledni = 0;
+				int Prvni = this.rY;
 
 				for( int iy = 0 ; iy < this.rY ; iy++ )
 				{
 					if( this.Pole.MAT[ 0 , iy , ix ] != 0 )
 					{
-						if( iy < Max )
+						if( iy < Prvni )
 						{
-							Max = iy;
+							Prvni = iy;
 						}
 
-						if( iy > Free )
+						if( iy > Posledni )
 						{
-							Free = iy;
+							Posledni = iy;
 						}
 
-						Sirka = 1 + Free - Max;
+						Sirka = 1 + Posledni - Prvni;
 					}
 				}
 
