@@ -11,7 +11,7 @@ using Project16;
 namespace Project16
 {
     public partial class Okna
-    {/*87*/
+    {
         public float MinTp = float.MaxValue;//Nejnižší hodnota na povrchu konstrukce
         public float MaxTp = float.MinValue;//Nejvyšší hodnota na povrchu konstrukce
         public PointF DetRozm = new PointF(0, 0);
@@ -95,7 +95,7 @@ namespace Project16
         private MenuItem mAuto;
 
         public Okna(CalA Cala, Form Forms, System.Drawing.Point Rozmer, string Soubor)
-        {/*143*/
+        {
             Pole = new TData(5, Rozmer.Y, Rozmer.X);
             Pole.Projekt_Open(Soubor);//Načíst prvky projektu ze souboru
             xForm = Forms;
@@ -104,7 +104,7 @@ namespace Project16
         }/*END Okna.Okna*/
 
         private void Prvky()//Vytvoření vnějších prvků okna
-        {/*154*/
+        {
             //Události formuláře
             xForm.MouseWheel += new MouseEventHandler(xFormMouseWheel);
             xForm.Closed += new EventHandler(xFormClosed);
@@ -115,7 +115,7 @@ namespace Project16
             { xForm.Text = Fce.PracovniAdresar + "\\" + Pole.File_Name() + "_Project" + CA.ChildCount + ".cla"; }
             xForm_MainMenu();//Horní lišta window
             //xPic Canvas---------------------------------------------------------
-            {/*172*/
+            {
                 xPic = new PictureBox();
                 xPic.Dock = DockStyle.Fill;
                 xPic.BackColor = System.Drawing.Color.White;
@@ -128,7 +128,7 @@ namespace Project16
                 xForm.Controls.Add(xPic);
             }/*END*/
             //Panel lišta Katalogu materiálů--------------------------------------
-            {/*188*/
+            {
                 xSplit = new Splitter();
                 xSplit.Dock = DockStyle.Right;
                 xSplit.Width = 2;
@@ -139,7 +139,7 @@ namespace Project16
                 xForm.Controls.Add(xPanel);
             }/*END*/
             //StatusBar-----------------------------------------------------------
-            {/*202*/
+            {
                 //StatusBar
                 xBar = new StatusBar();
                 xBar.ShowPanels = true;
@@ -165,7 +165,7 @@ namespace Project16
             Gra = new Grafika(xPic, Pole);//Třída pro vykreslení grafiky do okna
             Kat = new Katalog(xPanel, Pole);//Třída pro katalog materiálů v panelu
             //NumericUpDown formuláře---------------------------------------------
-            {/*233*/
+            {
                 Err = new NumericUpDown();
                 Err.Minimum = new decimal(1);
                 Err.Maximum = new decimal(-1, -1, -1, false, 0);
@@ -215,11 +215,11 @@ namespace Project16
 
         #region BOOL PŘEHLED
         public bool MatUSE(byte m)
-        {/*258*/
+        {
             for (int c = 0; c < Pole.rX; c++)
-            {/*260*/
+            {
                 for (int r = 0; r < Pole.rY; r++)
-                {/*262*/
+                {
                     if (Pole.MAT[0, r, c] == m)
                     { return true; }
                 }/*END*/
@@ -228,11 +228,11 @@ namespace Project16
         }/*END Okna.MatUSE*/
 
         public bool OkrUSE(byte m)
-        {/*273*/
+        {
             for (int c = 0; c < Pole.rX; c++)
-            {/*275*/
+            {
                 for (int r = 0; r < Pole.rY; r++)
-                {/*277*/
+                {
                     if (Pole.OKR[0, r, c] == m)
                     { return true; }
                 }/*END*/
@@ -241,11 +241,11 @@ namespace Project16
         }/*END Okna.OkrUSE*/
 
         public bool ZdrUSE(byte m)
-        {/*288*/
+        {
             for (int c = 0; c < Pole.rX; c++)
-            {/*290*/
+            {
                 for (int r = 0; r < Pole.rY; r++)
-                {/*292*/
+                {
                     if (Pole.ZDR[0, r, c] == m)
                     { return true; }
                 }/*END*/
@@ -256,12 +256,12 @@ namespace Project16
 
         #region VÝSTUPY CSN
         public string MatNaz()
-        {/*303*/
+        {
             string p = "";
             for (int m = 0; m < Pole.MAT_Nazev.Length; m++)
-            {/*305*/
+            {
                 if ((Pole.MAT_Nazev[m] != "") && (MatUSE((byte)m)) == true)
-                {/*307*/
+                {
                     p = p + "M" + m.ToString("00") + " - " + Pole.MAT_Nazev[m] + "<BR>";
                 }/*END*/
             }/*END*/
@@ -269,12 +269,12 @@ namespace Project16
         }/*END Okna.MatNaz*/
 
         public string MatBar()
-        {/*313*/
+        {
             string p = "";
             for (int m = 0; m < Pole.MAT_Nazev.Length; m++)
-            {/*315*/
+            {
                 if ((Pole.MAT_Nazev[m] != "") && (MatUSE((byte)m)) == true)
-                {/*317*/
+                {
                     p = p + "<FONT color=#" + Fce.C_ColorToHex6(Pole.MAT_Barva[m]) + ">&#9608;&#9608;&#9608;</FONT><BR>";
                 }/*END*/
             }/*END*/
@@ -282,12 +282,12 @@ namespace Project16
         }/*END Okna.MatBar*/
 
         public string MatHmo()
-        {/*323*/
+        {
             string p = "";
             for (int m = 0; m < Pole.MAT_Nazev.Length; m++)
-            {/*325*/
+            {
                 if ((Pole.MAT_Nazev[m] != "") && (MatUSE((byte)m)) == true)
-                {/*327*/
+                {
                     p = p + Pole.MAT_Hmotnost[m].ToString("F2") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -295,12 +295,12 @@ namespace Project16
         }/*END Okna.MatHmo*/
 
         public string MatVod()
-        {/*333*/
+        {
             string p = "";
             for (int m = 0; m < Pole.MAT_Nazev.Length; m++)
-            {/*335*/
+            {
                 if ((Pole.MAT_Nazev[m] != "") && (MatUSE((byte)m)) == true)
-                {/*337*/
+                {
                     p = p + Pole.MAT_Lambda[m].ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -308,12 +308,12 @@ namespace Project16
         }/*END Okna.MatVod*/
 
         public string MatCee()
-        {/*343*/
+        {
             string p = "";
             for (int m = 0; m < Pole.MAT_Nazev.Length; m++)
-            {/*345*/
+            {
                 if ((Pole.MAT_Nazev[m] != "") && (MatUSE((byte)m)) == true)
-                {/*347*/
+                {
                     p = p + Pole.MAT_TepKap[m].ToString("F2") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -321,12 +321,12 @@ namespace Project16
         }/*END Okna.MatCee*/
 
         public string OkrNaz()
-        {/*353*/
+        {
             string p = "";
             for (int m = 0; m < Pole.OKR_Nazev.Length; m++)
-            {/*355*/
+            {
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
-                {/*357*/
+                {
                     p = p + "P" + m.ToString("00") + " - " + Pole.OKR_Nazev[m] + "<BR>";
                 }/*END*/
             }/*END*/
@@ -334,12 +334,12 @@ namespace Project16
         }/*END Okna.OkrNaz*/
 
         public string OkrBar()
-        {/*364*/
+        {
             string p = "";
             for (int m = 0; m < Pole.OKR_Nazev.Length; m++)
-            {/*366*/
+            {
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
-                {/*368*/
+                {
                     p = p + "<FONT color=#" + Fce.C_ColorToHex6(GetOKR((byte)m)) + ">&#9608;&#9608;&#9608;</FONT><BR>";
                 }/*END*/
             }/*END*/
@@ -354,9 +354,9 @@ namespace Project16
         /// or a zero length with c012 = 2, returns 0.
         /// </summary>
         public double OKROkr(Byte c012, Byte o) //0=délka,1=Q,2=q,3=počet
-        {/*375*/
+        {
             if (o != 0)
-            {/*377*/
+            {
                 float tml, tmpr, tmhn, tmhh, alp, tb, tl, tp, tf, td;
                 alp = Pole.OKR_Alfa[o];
                 tb = Pole.OKR_Teplota[o];
@@ -364,11 +364,11 @@ namespace Project16
                 int csl = 0;
                 int rdk = 0;
                 for (int r = 0; r < Pole.rY; r++)
-                {/*380*/
+                {
                     for (int c = 0; c < Pole.rX; c++)
-                    {/*382*/
+                    {
                         if (Pole.OKR[0, r, c] == o)
-                        {/*384*/
+                        {
                             // A face with no material, or lying outside the grid, has a lambda of
                             // 0 and is skipped below. The neighbour temperature at the grid edge
                             // is set to the boundary temperature, so that term would contribute
@@ -382,28 +382,28 @@ namespace Project16
                             if (r > 0) { tf = Pole.TMP[r - 1, c]; } else { tf = tb; }
                             if (r < Pole.rY - 1) { td = Pole.TMP[r + 1, c]; } else { td = tb; }
                             if (tml != 0)
-                            {/*386*/
+                            {
                                 float al;
                                 al = Solver.KoefOkr_ALP(alp, tml, Pole.MetrX, Pole.MetrY);
                                 QN = QN + (al * (tb - tl));
                                 rdk = rdk + 1;
                             }/*END*/
                             if (tmpr != 0)
-                            {/*391*/
+                            {
                                 float ap;
                                 ap = Solver.KoefOkr_ALP(alp, tmpr, Pole.MetrX, Pole.MetrY);
                                 QN = QN + (ap * (tb - tp));
                                 rdk = rdk + 1;
                             }/*END*/
                             if (tmhn != 0)
-                            {/*396*/
+                            {
                                 float au;
                                 au = Solver.KoefOkr_AUD(alp, tmhn, Pole.MetrX, Pole.MetrY);
                                 QN = QN + (au * (tb - tf));
                                 csl = csl + 1;
                             }/*END*/
                             if (tmhh != 0)
-                            {/*401*/
+                            {
                                 float ad;
                                 ad = Solver.KoefOkr_AUD(alp, tmhh, Pole.MetrX, Pole.MetrY);
                                 QN = QN + (ad * (tb - td));
@@ -422,12 +422,12 @@ namespace Project16
         }/*END Okna.OKROkr*/
 
         public string OkrDel()
-        {/*410*/
+        {
             string p = "";
             for (int m = 0; m < Pole.OKR_Nazev.Length; m++)
-            {/*412*/
+            {
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
-                {/*414*/
+                {
                     p += OKROkr(0, (byte)m).ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -435,12 +435,12 @@ namespace Project16
         }/*END Okna.OkrDel*/
 
         public string OkrTok1()
-        {/*420*/
+        {
             string p = "";
             for (int m = 0; m < Pole.OKR_Nazev.Length; m++)
-            {/*422*/
+            {
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
-                {/*424*/
+                {
                     p += OKROkr(1, (byte)m).ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -448,12 +448,12 @@ namespace Project16
         }/*END Okna.OkrTok1*/
 
         public string OkrTok2()
-        {/*430*/
+        {
             string p = "";
             for (int m = 0; m < Pole.OKR_Nazev.Length; m++)
-            {/*432*/
+            {
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
-                {/*434*/
+                {
                     p += OKROkr(2, (byte)m).ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -461,12 +461,12 @@ namespace Project16
         }/*END Okna.OkrTok2*/
 
         public string OkrTmp()
-        {/*440*/
+        {
             string p = "";
             for (int m = 0; m < Pole.OKR_Nazev.Length; m++)
-            {/*442*/
+            {
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
-                {/*444*/
+                {
                     p = p + (Pole.OKR_Teplota[m] - Fce.Kelvin).ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -474,12 +474,12 @@ namespace Project16
         }/*END Okna.OkrTmp*/
 
         public string OkrAlf()
-        {/*450*/
+        {
             string p = "";
             for (int m = 0; m < Pole.OKR_Nazev.Length; m++)
-            {/*452*/
+            {
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
-                {/*454*/
+                {
                     p = p + Pole.OKR_Alfa[m].ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -487,12 +487,12 @@ namespace Project16
         }/*END Okna.OkrAlf*/
 
         public string ZdrNaz()
-        {/*460*/
+        {
             string p = "";
             for (int m = 0; m < Pole.ZDR_Nazev.Length; m++)
-            {/*462*/
+            {
                 if ((Pole.ZDR_Nazev[m] != "") && (ZdrUSE((byte)m)) == true)
-                {/*464*/
+                {
                     p = p + "Z" + m.ToString("00") + " - " + Pole.ZDR_Nazev[m] + "<BR>";
                 }/*END*/
             }/*END*/
@@ -500,12 +500,12 @@ namespace Project16
         }/*END Okna.ZdrNaz*/
 
         public string ZdrBar()
-        {/*471*/
+        {
             string p = "";
             for (int m = 0; m < Pole.ZDR_Nazev.Length; m++)
-            {/*473*/
+            {
                 if ((Pole.ZDR_Nazev[m] != "") && (ZdrUSE((byte)m)) == true)
-                {/*475*/
+                {
                     p = p + "<FONT color=#" + Fce.C_ColorToHex6(GetZDR((byte)m)) + ">&#9608;&#9608;&#9608;</FONT><BR>";
                 }/*END*/
             }/*END*/
@@ -513,12 +513,12 @@ namespace Project16
         }/*END Okna.ZdrBar*/
 
         public int PocetZdr(byte zz)
-        {/*472*/
+        {
             int pp = 0;
             for (int r = 0; r < Pole.rY; r++)
-            {/*474*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*476*/
+                {
                     if (Pole.ZDR[0, r, c] == zz)
                     { pp = pp + 1; }
                 }/*END*/
@@ -527,12 +527,12 @@ namespace Project16
         }/*END Okna.PocetZdr*/
 
         public string ZdrPoc()
-        {/*483*/
+        {
             string p = "";
             for (int m = 0; m < Pole.ZDR_Nazev.Length; m++)
-            {/*485*/
+            {
                 if ((Pole.ZDR_Nazev[m] != "") && (ZdrUSE((byte)m)) == true)
-                {/*487*/
+                {
                     p = p + PocetZdr((byte)m).ToString("# ##0") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -540,12 +540,12 @@ namespace Project16
         }/*END Okna.ZdrPoc*/
 
         public string ZdrWat1()
-        {/*493*/
+        {
             string p = "";
             for (int m = 0; m < Pole.ZDR_Nazev.Length; m++)
-            {/*495*/
+            {
                 if ((Pole.ZDR_Nazev[m] != "") && (ZdrUSE((byte)m)) == true)
-                {/*497*/
+                {
                     p = p + Pole.ZDR_Vykon[m].ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -553,12 +553,12 @@ namespace Project16
         }/*END Okna.ZdrWat1*/
 
         public string ZdrWat2()
-        {/*503*/
+        {
             string p = "";
             for (int m = 0; m < Pole.ZDR_Nazev.Length; m++)
-            {/*505*/
+            {
                 if ((Pole.ZDR_Nazev[m] != "") && (ZdrUSE((byte)m)) == true)
-                {/*507*/
+                {
                     p = p + (Pole.ZDR_Vykon[m] / (Pole.MetrX * Pole.MetrY)).ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -566,12 +566,12 @@ namespace Project16
         }/*END Okna.ZdrWat2*/
 
         public string ZdrWat3()
-        {/*513*/
+        {
             string p = "";
             for (int m = 0; m < Pole.ZDR_Nazev.Length; m++)
-            {/*515*/
+            {
                 if ((Pole.ZDR_Nazev[m] != "") && (ZdrUSE((byte)m)) == true)
-                {/*517*/
+                {
                     p = p + (PocetZdr((byte)m) * Pole.ZDR_Vykon[m]).ToString("F3") + "<BR>";
                 }/*END*/
             }/*END*/
@@ -585,12 +585,12 @@ namespace Project16
         /// the relative balance error. That ratio is NaN when every flow is 0.
         /// </summary>
         public double Toks(Byte c0123) //0=Q1,1=Q2,2=Q3,3=Q4,4=Qres,7=Qabs,jinak Qrel
-        {/*524*/
+        {
             double Q1 = 0, Q2 = 0, Q3 = 0, Q4 = 0, QX = 0;
             for (int r = 0; r < Pole.rY; r++)
-            {/*526*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*528*/
+                {
                     float tok1 = Gra.Tok_OKR(r, c, ref QX);
                     if (tok1 > 0) { Q1 = Q1 + tok1; } else { Q2 = Q2 + tok1; }
                     float tok2 = Gra.Tok_ZDR(r, c, ref QX);
@@ -608,13 +608,13 @@ namespace Project16
         }/*END Okna.Toks*/
 
         public string PovrchMinT()
-        {/*536*/
+        {
             float mi = 0;
             string p = "";
             for (int m = 0; m < Pole.OKR_Nazev.Length; m++)
-            {/*538*/
+            {
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
-                {/*540*/
+                {
                     mi = PoTep((byte)m).X;
                     MinTp = Math.Min(MinTp, mi);
                     p = p + (mi - Fce.Kelvin).ToString("F3") + "<BR>";
@@ -624,13 +624,13 @@ namespace Project16
         }/*END Okna.PovrchMinT*/
 
         public string PovrchMaxT()
-        {/*548*/
+        {
             float ma = 0;
             string p = "";
             for (int m = 0; m < Pole.OKR_Nazev.Length; m++)
-            {/*550*/
+            {
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
-                {/*552*/
+                {
                     ma = PoTep((byte)m).Y;
                     MaxTp = Math.Max(MaxTp, ma);
                     p = p + (ma - Fce.Kelvin).ToString("F3") + "<BR>";
@@ -645,18 +645,18 @@ namespace Project16
         /// no cell qualifies, both are 0.
         /// </summary>
         public PointF PoTep(byte OkPodm)
-        {/*560*/
+        {
             double QX = 0;
             float mi = float.MaxValue;
             float ma = float.MinValue;
             float T1 = 0;
             for (int r = 0; r < Pole.rY; r++)
-            {/*562*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*564*/
+                {
                     float tok1 = Gra.Tok_OKR(r, c, ref QX);
                     if ((tok1 != 0) && (Pole.OKR[0, r, c] == OkPodm))
-                    {/*566*/
+                    {
                         T1 = Pole.OKR_Teplota[Pole.OKR[0, r, c]] - (float)(tok1 / (QX * Pole.OKR_Alfa[Pole.OKR[0, r, c]]));
                         if (T1 < mi) { mi = T1; }
                         if (T1 > ma) { ma = T1; }
@@ -673,18 +673,18 @@ namespace Project16
 
         #region GEOMETRIE - absolutní oblast
         public bool Oblast(out Rectangle Kresba)
-        {/*579*/
+        {
             bool oblast = false;
             Rectangle oblo = new Rectangle(int.MaxValue, int.MaxValue, int.MinValue, int.MinValue);
             byte m, o;
             int c, r;
             for (c = 0; c < Pole.rX; c++)
-            {/*581*/
+            {
                 for (r = 0; r < Pole.rY; r++)
-                {/*583*/
+                {
                     m = Pole.MAT[0, r, c];
                     if (m != 0)
-                    {/*585*/
+                    {
                         oblast = true;
                         if (c < oblo.X) { oblo.X = c; }
                         if (c > oblo.Width) { oblo.Width = c; }
@@ -693,7 +693,7 @@ namespace Project16
                     }/*END*/
                     o = Pole.OKR[0, r, c];
                     if (o != 0)
-                    {/*594*/
+                    {
                         oblast = true;
                         if (c < oblo.X) { oblo.X = c; }
                         if (c > oblo.Width) { oblo.Width = c; }
@@ -709,11 +709,11 @@ namespace Project16
 
         #region EXPORTY HTML
         public void ExpGeo(string adres)
-        {/*614*/
+        {
             Bitmap bit = new Bitmap(1, 1);
             Rectangle oblast;
             if (Oblast(out oblast) == true)
-            {/*616*/
+            {
                 // Pixels are stretched so that cells with unequal sides keep their aspect ratio.
                 // For example, MetrX 0.001 and MetrY 0.003 make each cell 1 px wide and 3 px tall.
                 // The ratio is truncated to an int, so 2.5 becomes 2.
@@ -725,12 +725,12 @@ namespace Project16
                 { vynasobeniX = (int)(Pole.MetrX / Pole.MetrY); }
                 bit = new Bitmap(vynasobeniX * (1 + oblast.Width - oblast.X), vynasobeniY * (1 + oblast.Height - oblast.Y));
                 for (int c = oblast.X; c <= oblast.Width; c++)
-                {/*618*/
+                {
                     for (int r = oblast.Y; r <= oblast.Height; r++)
-                    {/*620*/
+                    {
                         byte m = Pole.MAT[0, r, c];
                         if (m != 0)
-                        {/*622*/
+                        {
                             for (int nx = 0; nx < vynasobeniX; nx++)
                             { for (int ny = 0; ny < vynasobeniY; ny++)
                                 { bit.SetPixel(vynasobeniX * (c - oblast.X) + nx, vynasobeniY * (r - oblast.Y) + ny, Pole.MAT_Barva[m]); } }
@@ -756,12 +756,12 @@ namespace Project16
         }/*END Okna.ExpGeo*/
 
         public int PocOKR()
-        {/*643*/
+        {
             int p = 0;
             for (int c = 0; c < Pole.rX; c++)
-            {/*645*/
+            {
                 for (int r = 0; r < Pole.rY; r++)
-                {/*647*/
+                {
                     if (Pole.OKR[0, r, c] > p)
                     { p = Pole.OKR[0, r, c]; }
                 }/*END*/
@@ -770,12 +770,12 @@ namespace Project16
         }/*END Okna.PocOKR*/
 
         public int PocZDR()
-        {/*658*/
+        {
             int p = 0;
             for (int c = 0; c < Pole.rX; c++)
-            {/*660*/
+            {
                 for (int r = 0; r < Pole.rY; r++)
-                {/*662*/
+                {
                     if (Pole.ZDR[0, r, c] > p)
                     { p = Pole.ZDR[0, r, c]; }
                 }/*END*/
@@ -784,12 +784,12 @@ namespace Project16
         }/*END Okna.PocZDR*/
 
         public void ExpOKR(string adres)
-        {/*672*/
+        {
             Bitmap bit = new Bitmap(1, 1);
             int PO = PocOKR(), PZ = PocZDR();
             Rectangle oblast;
             if (Oblast(out oblast) == true)
-            {/*674*/
+            {
                 int vynasobeniY = 1;
                 if (Pole.MetrX < Pole.MetrY)
                 { vynasobeniY = (int)(Pole.MetrY / Pole.MetrX); }
@@ -798,12 +798,12 @@ namespace Project16
                 { vynasobeniX = (int)(Pole.MetrX / Pole.MetrY); }
                 bit = new Bitmap(vynasobeniX * (1 + oblast.Width - oblast.X), vynasobeniY * (1 + oblast.Height - oblast.Y));
                 for (int c = oblast.X; c <= oblast.Width; c++)
-                {/*676*/
+                {
                     for (int r = oblast.Y; r <= oblast.Height; r++)
-                    {/*678*/
+                    {
                         byte m = Pole.MAT[0, r, c];
                         if (m != 0)
-                        {/*680*/
+                        {
                             for (int nx = 0; nx < vynasobeniX; nx++)
                             { for (int ny = 0; ny < vynasobeniY; ny++)
                                 { bit.SetPixel(vynasobeniX * (c - oblast.X) + nx, vynasobeniY * (r - oblast.Y) + ny, Color.Gray); } }
@@ -817,7 +817,7 @@ namespace Project16
                         }
                         byte Z = Pole.ZDR[0, r, c];
                         if (Z != 0)
-                        {/*683*/
+                        {
                             for (int nx = 0; nx < vynasobeniX; nx++)
                             { for (int ny = 0; ny < vynasobeniY; ny++)
                                 { bit.SetPixel(vynasobeniX * (c - oblast.X) + nx, vynasobeniY * (r - oblast.Y) + ny, GetZDR(Z)); } }
@@ -830,11 +830,11 @@ namespace Project16
         }/*END Okna.ExpOKR*/
 
         public void ExpTMP(string adres)
-        {/*691*/
+        {
             Bitmap bit = new Bitmap(1, 1);
             Rectangle oblast;
             if (Oblast(out oblast) == true)
-            {/*693*/
+            {
                 int vynasobeniY = 1;
                 if (Pole.MetrX < Pole.MetrY)
                 { vynasobeniY = (int)(Pole.MetrY / Pole.MetrX); }
@@ -843,13 +843,13 @@ namespace Project16
                 { vynasobeniX = (int)(Pole.MetrX / Pole.MetrY); }
                 bit = new Bitmap(vynasobeniX * (1 + oblast.Width - oblast.X), vynasobeniY * (1 + oblast.Height - oblast.Y));
                 for (int c = oblast.X; c <= oblast.Width; c++)
-                {/*695*/
+                {
                     for (int r = oblast.Y; r <= oblast.Height; r++)
-                    {/*697*/
+                    {
                         byte m = Pole.MAT[0, r, c];
                         float t = Pole.TMP[r, c];
                         if ((m != 0) && (t > 0))
-                        {/*699*/
+                        {
                             for (int nx = 0; nx < vynasobeniX; nx++)
                             { for (int ny = 0; ny < vynasobeniY; ny++)
                                 { bit.SetPixel(vynasobeniX * (c - oblast.X) + nx, vynasobeniY * (r - oblast.Y) + ny, GetColor(Pole.TepMax, Pole.TepMin, t, Pole.PocetBarev)); } }
@@ -862,7 +862,7 @@ namespace Project16
         }/*END Okna.ExpTMP*/
 
         public void TmpHStup(string adres)
-        {/*715*/
+        {
             // The colour scale is drawn over x = 60..1080, with 1021 one-pixel lines going from
             // the top of the palette down. It is labelled with at most 10 evenly spaced values
             // from TepMin to TepMax, converted with Fce.Kelvin and followed by the current unit.
@@ -885,7 +885,7 @@ namespace Project16
 
         #region ŘEŠENÍ DISPLEJE
         private void OnPaint(object sender, PaintEventArgs e)
-        {/*754*/
+        {
             Gra.G = e.Graphics;
             if (Vystup == true) { Kat.StupPic.Refresh(); }
             if (Vystup == false) { Gra.DrawMAT(); }
@@ -899,7 +899,7 @@ namespace Project16
         }/*END Okna.OnPaint*/
 
         private void OnKeyDown(object sender, KeyEventArgs e)
-        {/*767*/
+        {
             int x = xPic.Width / 10;
             int y = xPic.Height / 10;
             // Backspace undoes, numeric keypad 1–9 pans by a tenth of the view (5 excluded), keypad
@@ -926,70 +926,70 @@ namespace Project16
         /// runs before the commit so the edit can be undone.
         /// </summary>
         private void OnMouseDown(object sender, MouseEventArgs e)
-        {/*786*/
+        {
             Gra.MouseDown = Gra.ColRow(e.X, e.Y);
             if (e.Button == MouseButtons.Middle)
-            {/*788*/
+            {
                 Posun = true;
                 return;
             }/*END*/
             Gra.MysDown = Gra.ColRow(e.X, e.Y);
             if (e.Button == MouseButtons.Left)
-            {/*792*/
+            {
                 if (Klik == false)
-                {/*794*/
+                {
                     Klik = true;
                 }/*END*/
                 else
-                {/*798*/
+                {
                     Klik = false;
-                    {/*800*/
+                    {
                         if (Pole.bDraw == true)
-                        {/*802*/
+                        {
                             REM();
                             Gra.AKT2MAT(Pole.MAT_Akt);
                         }/*END*/
                         if (Pole.bBoun == true)
-                        {/*806*/
+                        {
                             REM();
                             Gra.AKT2OKR(Pole.OKR_Akt);
                         }/*END*/
                         if (Pole.bEner == true)
-                        {/*810*/
+                        {
                             REM();
                             Gra.AKT2ZDR(Pole.ZDR_Akt);
                         }/*END*/
                         Gra.AKTBool(false);
                     }/*END*/
                     if (Vystup == true)
-                    {/*814*/
+                    {
                         Select_Info(Gra.MysDown.Y, Gra.MysDown.X);
                         xPic.Refresh();
                     }/*END*/
                 }/*END*/
             }/*END*/
             if (e.Button == MouseButtons.Right)
-            {/*818*/
+            {
                 if (Klik == false)
-                {/*820*/
+                {
                     Klik = true;
                 }/*END*/
                 else
-                {/*824*/
+                {
                     Klik = false;
-                    {/*826*/
+                    {
                         if (Pole.bDraw == true)
-                        {/*828*/
+                        {
                             REM();
                             Gra.AKT2MAT(0);
                         }/*END*/
                         if (Pole.bBoun == true)
-                        {/*832*/
+                        {
                             REM();
                             Gra.AKT2OKR(0);
                         }/*END*/
                         if (Pole.bEner == true)
-                        {/*836*/
+                        {
                             REM();
                             Gra.AKT2ZDR(0);
                         }/*END*/
@@ -1007,34 +1007,34 @@ namespace Project16
             // cancels the pending stroke.
             if ((Pole.bDraw == true)&&(Pole.MAT[0, Gra.MysDown.Y, Gra.MysDown.X] != 0)
             && (e.Button == MouseButtons.Left) && (Vystup == false))
-            {/*841*/
+            {
                 // Vybrat z DB
                 Kat.Katalog_Select(Pole.MAT[0, Gra.MysDown.Y, Gra.MysDown.X]);
                 Klik = false;
             }/*END*/
             if (Pole.bBoun == true && Pole.OKR[0, Gra.MysDown.Y, Gra.MysDown.X] != 0
             && e.Button == MouseButtons.Left && Vystup == false)
-            {/*846*/
+            {
                 Kat.Katalog_Select(Pole.OKR[0, Gra.MysDown.Y, Gra.MysDown.X]);
                 Klik = false;
             }/*END*/
             if (Pole.bEner == true && Pole.ZDR[0, Gra.MysDown.Y, Gra.MysDown.X] != 0
             && e.Button == MouseButtons.Left && Vystup == false)
-            {/*851*/
+            {
                 Kat.Katalog_Select(Pole.ZDR[0, Gra.MysDown.Y, Gra.MysDown.X]);
                 Klik = false;
             }/*END*/
         }/*END Okna.OnMouseDown*/
 
         private void OnMouseMove(object sender, MouseEventArgs e)
-        {/*860*/
+        {
             if (!xPic.Focused) { xPic.Focus(); }
             Popisky(e.X, e.Y);
             Gra.MysMove = Gra.ColRow(e.X, e.Y);
             Gra.MouseMove = Gra.ColRow(e.X, e.Y);
             if (Posun == true) { Gra.Posun_Mys(); xPic.Refresh(); }
             if (Klik == true)
-            {/*863*/
+            {
                 switch (Pole.Tool)
                 {
                     case 1: Gra.ToolRam(); break;
@@ -1048,7 +1048,7 @@ namespace Project16
         }/*END Okna.OnMouseMove*/
 
         private void OnMouseUp(object sender, MouseEventArgs e)
-        {/*869*/
+        {
             if (!xPic.Focused) { xPic.Focus(); }
             Gra.MysUp = Gra.ColRow(e.X, e.Y);
             if (Posun == true) { Gra.Posun_Mys(); }
@@ -1059,7 +1059,7 @@ namespace Project16
 
         #region událost XFORM - Menu
         private void xForm_MainMenu()//Horní lišta Window
-        {/*881*/
+        {
 
             //Inicializace
             xMenu = new MainMenu();
@@ -1319,7 +1319,7 @@ namespace Project16
         private void aRepe(object sender, EventArgs e) { REPEAT(); xPic.Refresh(); }
 
         private void aZmen(object sender, EventArgs e)
-        {/*1167*/
+        {
             Dialogy NovyDlg = new Dialogy();
             NovyDlg.Zmeny(Pole);
             NovyDlg = null;
@@ -1327,7 +1327,7 @@ namespace Project16
         }/*END Okna.aZmen*/
 
         private void aRozm(object sender, EventArgs e)//Změna rozměru rastru/buněk
-        {/*1173*/
+        {
             // The dialog works in integer micrometres. Metres are rounded to 6 places and scaled
             // by 10^6, so 0.0125 m becomes 12500. A result of (0,0) means the dialog was cancelled
             // and nothing changes. Point.X carries the Y size here, and the code swaps it back
@@ -1337,7 +1337,7 @@ namespace Project16
             NvMm = NovyDlg.SetFloat("Nastavení rozměru rastru", "Rozměr rastru ve směru Y[mm]",
                 "Rozměr rastru ve směru X[mm]", 1000, NvMm, new decimal(999999), false);
             if (NvMm != new Point(0, 0))
-            {/*1175*/
+            {
                 float sx = NvMm.X;
                 float sy = NvMm.Y;
                 Pole.MetrX = sx / 1000000;
@@ -1347,19 +1347,19 @@ namespace Project16
         }/*END Okna.aRozm*/
 
         private void aHust(object sender, EventArgs e)//Změnit hustotu
-        {/*1183*/
+        {
             // RozMesh changes the grid dimensions, so the undo layers no longer match it. The
             // prompt warns that a step back will not be possible.
             DialogResult nRes = MessageBox.Show("Při použití funkce nebude možný krok zpět.\nChcete pokračovat?",
     "Calculation Area", MessageBoxButtons.YesNo);
             if (nRes == DialogResult.Yes)
-            {/*1185*/
+            {
                 Point NvMm = new Point(2, 2);
                 Dialogy NovyDlg = new Dialogy();
                 NvMm = NovyDlg.SetFloat("Nastavení hustoty rastru", "Hustota rastru ve směru Y[mm]",
                     "Hustota rastru ve směru X[mm]", 1, NvMm, new decimal(9), false);
                 if (NvMm != new Point(0, 0))
-                {/*1187*/
+                {
                     Gra.RozMesh(NvMm.X, NvMm.Y);
                     Kat.Katalog_Refresh();
                 }/*END*/
@@ -1367,7 +1367,7 @@ namespace Project16
         }/*END Okna.aHust*/
 
         private void aKat(object sender, EventArgs e)
-        {/*1193*/
+        {
             Dialogy NovyDlg = new Dialogy();
             NovyDlg.KatMat(Pole);
             NovyDlg = null;
@@ -1376,25 +1376,25 @@ namespace Project16
         }/*END Okna.aKat*/
 
         private void aLoad(object sender, EventArgs e)
-        {/*1199*/
+        {
             Pole.Database_Load();
             xPic.Refresh();
             Kat.Katalog_Refresh();
         }/*END Okna.aLoad*/
 
         private void aImpo(object sender, EventArgs e)
-        {/*1203*/
+        {
             Pole.Database_Import();
             xPic.Refresh();
             Kat.Katalog_Refresh();
         }/*END Okna.aImpo*/
 
         private void aDele(object sender, EventArgs e)
-        {/*1207*/
+        {
             DialogResult dRes = MessageBox.Show("Chcete smazat aktuální databázi?\n(Kresba do načtení nové databáze zmizí!)",
     "Calculation Area", MessageBoxButtons.YesNo);
             if (dRes == DialogResult.Yes)
-            {/*1209*/
+            {
                 Pole.KAT_Null();
             }/*END*/
             xPic.Refresh();
@@ -1402,13 +1402,13 @@ namespace Project16
         }/*END Okna.aDele*/
 
         private void aTeX(object sender, EventArgs e)
-        {/*1214*/
+        {
             this.Pole.TepSkalaText();
             xPic.Refresh();
         }/*END Okna.aTeX*/
 
         private void aSip(object sender, EventArgs e)
-        {/*1218*/
+        {
             Dialogy NovyDlg = new Dialogy();
             Pole.TokySize = (int)NovyDlg.Float("Velikost šipky tepelného toku", Pole.TokySize,
                 1, 999, 0, 1, "Calculation Area");
@@ -1416,21 +1416,21 @@ namespace Project16
         }/*END Okna.aSip*/
 
         private void aCol(object sender, EventArgs e)
-        {/*1222*/
+        {
             Pole.TepBarev();
             xPic.Refresh();
         }/*END Okna.aCol*/
 
         private void aTep(object sender, EventArgs e)
-        {/*1226*/
+        {
             Pole.TepSkala();
             xPic.Refresh();
         }/*END Okna.aTep*/
 
         private void aRec(object sender, EventArgs e)
-        {/*1230*/
+        {
             if (Vystup == false)
-            {/*1232*/
+            {
                 Pole.Tool = 0;
                 mRec.Checked = true;
                 mRam.Checked = false;
@@ -1442,9 +1442,9 @@ namespace Project16
         }/*END Okna.aRec*/
 
         private void aRam(object sender, EventArgs e)
-        {/*1241*/
+        {
             if (Vystup == false)
-            {/*1243*/
+            {
                 Pole.Tool = 1;
                 mRec.Checked = false;
                 mRam.Checked = true;
@@ -1456,9 +1456,9 @@ namespace Project16
         }/*END Okna.aRam*/
 
         private void aLine(object sender, EventArgs e)
-        {/*1252*/
+        {
             if (Vystup == false)
-            {/*1254*/
+            {
                 Pole.Tool = 2;
                 mRec.Checked = false;
                 mRam.Checked = false;
@@ -1470,9 +1470,9 @@ namespace Project16
         }/*END Okna.aLine*/
 
         private void aFill(object sender, EventArgs e)
-        {/*1263*/
+        {
             if (Vystup == false)
-            {/*1265*/
+            {
                 Pole.Tool = 3;
                 mRec.Checked = false;
                 mRam.Checked = false;
@@ -1484,9 +1484,9 @@ namespace Project16
         }/*END Okna.aFill*/
 
         private void aRead(object sender, EventArgs e)
-        {/*1274*/
+        {
             if (Vystup == false)
-            {/*1276*/
+            {
                 Pole.Tool = 4;
                 mRec.Checked = false;
                 mRam.Checked = false;
@@ -1505,7 +1505,7 @@ namespace Project16
         private void aNoS(object sender, EventArgs e) { NewNonStac(); mEntry.Checked = false; mSolu.Checked = true; }
 
         private void aNET(object sender, EventArgs e)
-        {/*1304*/
+        {
             if (DrNET == true)
             { DrNET = false; mNET.Checked = false; }
             else
@@ -1514,7 +1514,7 @@ namespace Project16
         }/*END Okna.aNET*/
 
         private void aOKR(object sender, EventArgs e)
-        {/*1311*/
+        {
             if (DrOKR == true)
             { DrOKR = false; mOKR.Checked = false; }
             else
@@ -1523,7 +1523,7 @@ namespace Project16
         }/*END Okna.aOKR*/
 
         private void aZDR(object sender, EventArgs e)
-        {/*1318*/
+        {
             if (DrZDR == true)
             { DrZDR = false; mZDR.Checked = false; }
             else
@@ -1532,7 +1532,7 @@ namespace Project16
         }/*END Okna.aZDR*/
 
         private void aTOK(object sender, EventArgs e)
-        {/*1325*/
+        {
             if (DrTOK == true)
             { DrTOK = false; mTOK.Checked = false; }
             else
@@ -1541,7 +1541,7 @@ namespace Project16
         }/*END Okna.aTOK*/
 
         private void aEntry(object sender, EventArgs e)
-        {/*1332*/
+        {
             Solu_1();
             Entry();
             mEntry.Checked = true;
@@ -1549,7 +1549,7 @@ namespace Project16
         }/*END Okna.aEntry*/
 
         private void aSolu(object sender, EventArgs e)
-        {/*1340*/
+        {
             Solu_1();
             Solution();
             mEntry.Checked = false;
@@ -1557,14 +1557,14 @@ namespace Project16
         }/*END Okna.aSolu*/
 
         private void aSolu1(object sender, EventArgs e)
-        {/*1347*/
+        {
             Solution1();
             mEntry.Checked = false;
             mSolu.Checked = false;
         }/*END Okna.aSolu1*/
 
         private void aRekl(object sender, EventArgs e)
-        {/*1353*/
+        {
             Dialogy NovyDlg = new Dialogy();
             NovyDlg.Regi();
             NovyDlg = null;
@@ -1572,7 +1572,7 @@ namespace Project16
         }/*END Okna.aRekl*/
 
         private void aAuto(object sender, EventArgs e)
-        {/*1359*/
+        {
             Dialogy NovyDlg = new Dialogy();
             NovyDlg.Autor();
             NovyDlg = null;
@@ -1582,17 +1582,17 @@ namespace Project16
 
         #region FUNKCE e: Rem, Back, Repeat
         private void REM()
-        {/*1367*/
+        {
             // REM shifts every undo layer one step deeper, copying from the highest index down, so
             // nothing is overwritten before it has been copied. Layer 0 then holds a copy of
             // itself in layer 1, and the edit that follows changes only layer 0. The oldest layer,
             // rZ-1, is dropped.
             for (int z = Pole.rZ - 1; z > 0; z--)
-            {/*1369*/
+            {
                 for (int r = 0; r < Pole.rY; r++)
-                {/*1371*/
+                {
                     for (int c = 0; c < Pole.rX; c++)
-                    {/*1373*/
+                    {
                         Pole.MAT[z, r, c] = Pole.MAT[z - 1, r, c];
                         Pole.OKR[z, r, c] = Pole.OKR[z - 1, r, c];
                         Pole.ZDR[z, r, c] = Pole.ZDR[z - 1, r, c];
@@ -1607,26 +1607,26 @@ namespace Project16
         /// so REPEAT, which rotates the other way, can undo a BACK.
         /// </summary>
         private void BACK()
-        {/*1383*/
+        {
             byte[,] napm = new byte[Pole.rY, Pole.rX];
             byte[,] napo = new byte[Pole.rY, Pole.rX];
             byte[,] napz = new byte[Pole.rY, Pole.rX];
 
             for (int r = 0; r < Pole.rY; r++)
-            {/*1385*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*1387*/
+                {
                     napm[r, c] = Pole.MAT[0, r, c];
                     napo[r, c] = Pole.OKR[0, r, c];
                     napz[r, c] = Pole.ZDR[0, r, c];
                 }/*END*/
             }/*END*/
             for (int z = 0; z < Pole.rZ - 1; z++)
-            {/*1392*/
+            {
                 for (int r = 0; r < Pole.rY; r++)
-                {/*1394*/
+                {
                     for (int c = 0; c < Pole.rX; c++)
-                    {/*1396*/
+                    {
                         Pole.MAT[z, r, c] = Pole.MAT[z + 1, r, c];
                         Pole.OKR[z, r, c] = Pole.OKR[z + 1, r, c];
                         Pole.ZDR[z, r, c] = Pole.ZDR[z + 1, r, c];
@@ -1634,9 +1634,9 @@ namespace Project16
                 }/*END*/
             }/*END*/
             for (int r = 0; r < Pole.rY; r++)
-            {/*1401*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*1403*/
+                {
                     Pole.MAT[Pole.rZ - 1, r, c] = napm[r, c];
                     Pole.OKR[Pole.rZ - 1, r, c] = napo[r, c];
                     Pole.ZDR[Pole.rZ - 1, r, c] = napz[r, c];
@@ -1652,25 +1652,25 @@ namespace Project16
         /// and the saved layer becomes the current drawing at index 0.
         /// </summary>
         private void REPEAT()
-        {/*1411*/
+        {
             byte[,] napm = new byte[Pole.rY, Pole.rX];
             byte[,] napo = new byte[Pole.rY, Pole.rX];
             byte[,] napz = new byte[Pole.rY, Pole.rX];
             for (int r = 0; r < Pole.rY; r++)
-            {/*1413*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*1415*/
+                {
                     napm[r, c] = Pole.MAT[Pole.rZ - 1, r, c];
                     napo[r, c] = Pole.OKR[Pole.rZ - 1, r, c];
                     napz[r, c] = Pole.ZDR[Pole.rZ - 1, r, c];
                 }/*END*/
             }/*END*/
             for (int z = Pole.rZ - 1; z > 0; z--)
-            {/*1420*/
+            {
                 for (int r = 0; r < Pole.rY; r++)
-                {/*1422*/
+                {
                     for (int c = 0; c < Pole.rX; c++)
-                    {/*1424*/
+                    {
                         Pole.MAT[z, r, c] = Pole.MAT[z - 1, r, c];
                         Pole.OKR[z, r, c] = Pole.OKR[z - 1, r, c];
                         Pole.ZDR[z, r, c] = Pole.ZDR[z - 1, r, c];
@@ -1678,9 +1678,9 @@ namespace Project16
                 }/*END*/
             }/*END*/
             for (int r = 0; r < Pole.rY; r++)
-            {/*1429*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*1431*/
+                {
                     Pole.MAT[0, r, c] = napm[r, c];
                     Pole.OKR[0, r, c] = napo[r, c];
                     Pole.ZDR[0, r, c] = napz[r, c];
@@ -1691,35 +1691,35 @@ namespace Project16
 
         #region FUNKCE e: Solver, Entry, Solution, Clear, Popisky
         private void SIPKY()//Vykreslení šípek tepelného toku
-        {/*1443*/
+        {
             for (int r = 0; r < Pole.rY; r++)
-            {/*1445*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*1447*/
+                {
                     if (Pole.TMP[r, c] != 0)
-                    {/*1449*/
+                    {
                         float Tn, Tp, Tf, Tml, Td;
                         Tn = Pole.TMP[r, c];
                         if (c > 0)
-                        {/*1451*/
+                        {
                             if (Pole.TMP[r, c - 1] != 0) { Tp = Pole.TMP[r, c - 1]; }
                             else { if (Pole.OKR[0, r, c - 1] != 0) { Tp = Pole.OKR_Teplota[Pole.OKR[0, r, c - 1]]; } else { Tp = Tn; }; }
                         }/*END*/
                         else { Tp = Tn; }
                         if (r > 0)
-                        {/*1456*/
+                        {
                             if (Pole.TMP[r - 1, c] != 0) { Tml = Pole.TMP[r - 1, c]; }
                             else { if (Pole.OKR[0, r - 1, c] != 0) { Tml = Pole.OKR_Teplota[Pole.OKR[0, r - 1, c]]; } else { Tml = Tn; }; }
                         }/*END*/
                         else { Tml = Tn; }
                         if (c < Pole.rX - 1)
-                        {/*1461*/
+                        {
                             if (Pole.TMP[r, c + 1] != 0) { Tf = Pole.TMP[r, c + 1]; }
                             else { if (Pole.OKR[0, r, c + 1] != 0) { Tf = Pole.OKR_Teplota[Pole.OKR[0, r, c + 1]]; } else { Tf = Tn; }; }
                         }/*END*/
                         else { Tf = Tn; }
                         if (r < Pole.rY - 1)
-                        {/*1466*/
+                        {
                             if (Pole.TMP[r + 1, c] != 0) { Td = Pole.TMP[r + 1, c]; }
                             else { if (Pole.OKR[0, r + 1, c] != 0) { Td = Pole.OKR_Teplota[Pole.OKR[0, r + 1, c]]; } else { Td = Tn; }; }
                         }/*END*/
@@ -1737,7 +1737,7 @@ namespace Project16
         /// the two spin boxes in the panel.
         /// </summary>
         private void Nesta()
-        {/*1478*/
+        {
             Label niceLabel = new Label();
             niceLabel.Dock = DockStyle.Bottom;
             xForm.Controls.Add(niceLabel);
@@ -1762,7 +1762,7 @@ namespace Project16
         }/*END Okna.NewNonStac*/
 
         private void Solve(bool Automat)//Spuštění výpočtu
-        {/*1493*/
+        {
             ProgressBar prgB1 = new ProgressBar();
             prgB1.Dock = DockStyle.Bottom;
             xForm.Controls.Add(prgB1);
@@ -1785,7 +1785,7 @@ namespace Project16
         /// Soubor > Nový allows; the report then shows the criterion as not met.
         /// </summary>
         private void AutomatVYP()
-        {/*1500*/
+        {
             // QN01 keeps the previous total absolute flow and QN02 takes the new one from Toks(7).
             // Solve(true) zeroes both before the first pass.
             Pole.QN01 = Pole.QN02;
@@ -1793,13 +1793,13 @@ namespace Project16
             if (Math.Abs(Pole.KritKonv) < 0.02f || Pole.rX > 1024 || Pole.rY > 1024) { TepToky(); Solution(); return; }
             Pole.PocHU++;
             if (Pole.HustX == true)
-            {/*1502*/
+            {
                 Pole.HustX = false;
                 Gra.RozMesh(2, 1);
                 Kat.Katalog_Refresh();
             }/*END*/
             else
-            {/*1508*/
+            {
                 Pole.HustX = true;
                 Gra.RozMesh(1, 2);
                 Kat.Katalog_Refresh();
@@ -1815,7 +1815,7 @@ namespace Project16
         }/*END Okna.AutomatVYP*/
 
         private double TokBunky(int row, int col)
-        {/*1525*/
+        {
             double Tok = 0;
             double vyk = Math.Abs(Pole.ZDR_Vykon[Pole.ZDR[0, row, col]]);
             double oa = Math.Abs(Gra.TepTokAL(row, col));
@@ -1823,18 +1823,18 @@ namespace Project16
             double op = Math.Abs(Gra.TepTokAU(row, col));
             double oh = Math.Abs(Gra.TepTokAD(row, col));
             if (vyk != 0)
-            {/*1527*/
+            {
                 Tok = vyk;
             }/*END*/
             else
-            {/*1540*/
+            {
                 Tok = (oa + oc + op + oh) / 2;
             }/*END*/
             if (Tok == 0) { return 0; } else { return Fce.Kelvin + Tok; }
         }/*END Okna.TokBunky*/
 
         private void Solu_1()//Vrátí tepelná pole na hodnoty Tepoty
-        {/*1544*/
+        {
             // This is the reverse of Toky_1. The saved temperature array goes back into Pole.TMP
             // once and is then released, so a later solve or mesh change is not overwritten by it.
             // The minimum and maximum are recomputed only if the view was showing flows. Clearing
@@ -1847,15 +1847,15 @@ namespace Project16
         }/*END Okna.Solu_1*/
 
         private void Toky_1()//Z hodnot of Temperatures udělá hodnoty Toků
-        {/*1554*/
+        {
             if (PoleTOK == null)
-            {/*1556*/
+            {
                 PoleTMP = Pole.TMP;
                 PoleTOK = new float[Pole.rY, Pole.rX];
                 for (int r = 0; r < Pole.rY; r++)
-                {/*1558*/
+                {
                     for (int c = 0; c < Pole.rX; c++)
-                    {/*1560*/
+                    {
                         // A cell with a nonzero source power shows that power. Any other cell
                         // shows half the sum of the absolute flows through its four faces. The
                         // value is stored offset by Fce.Kelvin so the shared Kelvin-to-Celsius display
@@ -1875,7 +1875,7 @@ namespace Project16
         }/*END Okna.Toky_1*/
 
         private void Solution1()
-        {/*1574*/
+        {
             Toky_1();
             Kat.R0.Text = "F5 - Pouze pro čtení";
             Pole.Tool = 4;
@@ -1893,7 +1893,7 @@ namespace Project16
         }/*END Okna.Solution1*/
 
         private void Solution()//Zobrazi vysledky
-        {/*1590*/
+        {
             Kat.R0.Text = "F5 - Pouze pro čtení";
             Pole.Tool = 4;
             mRec.Checked = false;
@@ -1911,7 +1911,7 @@ namespace Project16
         }/*END Okna.Solution*/
 
         private void Entry()//Zobrazi geometrii
-        {/*1605*/
+        {
             Kat.R0.Text = "F1 - Obdélník";
             Pole.Tool = 0;
             mRec.Checked = true;
@@ -1927,16 +1927,16 @@ namespace Project16
         }/*END Okna.Entry*/
 
         private float Pyt(float dX, float dY)
-        {/*1619*/
+        {
             return (float)(Math.Pow((dX * dX + dY * dY), 0.5));
         }/*END Okna.Pyt*/
 
         private void Popisky(int sX, int sY)
-        {/*1623*/
+        {
             Point kde1;
             PointF kde2;
             float dx, dy;
-            {/*1625*/
+            {
                 kde1 = Gra.ColRow(sX, sY);
                 kde2 = Gra.ColRow((float)sX, (float)sY);
                 dx = kde2.X - kde1.X - 0.5f;
@@ -1950,7 +1950,7 @@ namespace Project16
             byte stb = Pole.OKR[0, kde1.Y, kde1.X];
             byte zdr = Pole.ZDR[0, kde1.Y, kde1.X];
             if (Klik == false)
-            {/*1634*/
+            {
                 float lam0, tem0, wat, temS, lamS, temO, alfO;
                 byte des;
                 lam0 = Pole.MAT_Lambda[vyp];
@@ -1961,7 +1961,7 @@ namespace Project16
                 //Vlevo
                 float tepL = 0, vahL = 0;
                 if (kde1.X > 0)
-                {/*134 PŘEVODNÍ KOEFICIENT*/
+                {/*PŘEVODNÍ KOEFICIENT*/
                     temS = Pole.TMP[kde1.Y, kde1.X - 1];
                     des = Pole.OKR[0, kde1.Y, kde1.X - 1];
                     temO = Pole.OKR_Teplota[des];
@@ -1974,7 +1974,7 @@ namespace Project16
                     // weights from the cursor, giving the interpolated value shown in brackets.
                     tepL = (lamS * temS + tem0 * lam0) / (lamS + lam0);
                     if (tepL == tem0 & des != 0)
-                    {/*135 OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
+                    {/*OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
                         tepL = (wat * tem0 + alfO * temO) / (wat + alfO);
                     }/*END*/
                     vahL = 1 / Pyt(dx + 0.5f, dy);
@@ -1990,7 +1990,7 @@ namespace Project16
                     lamS = Pole.MAT_Lambda[Pole.MAT[0, kde1.Y - 1, kde1.X - 1]];
                     tepLH = (lamS * temS + tem0 * lam0) / (lamS + lam0);
                     if (tepLH == tem0 & des != 0)
-                    {/*135 OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
+                    {/*OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
                         tepLH = (wat * tem0 + alfO * temO) / (wat + alfO);
                     }/*END*/
                     vahLH = 1 / Pyt(dx + 0.5f, dy + 0.5f);
@@ -2006,7 +2006,7 @@ namespace Project16
                     lamS = Pole.MAT_Lambda[Pole.MAT[0, kde1.Y + 1, kde1.X - 1]];
                     tepLD = (lamS * temS + tem0 * lam0) / (lamS + lam0);
                     if (tepLD == tem0 & des != 0)
-                    {/*135 OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
+                    {/*OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
                         tepLD = (wat * tem0 + alfO * temO) / (wat + alfO);
                     }/*END*/
                     vahLD = 1 / Pyt(dx + 0.5f, dy - 0.5f);
@@ -2022,7 +2022,7 @@ namespace Project16
                     lamS = Pole.MAT_Lambda[Pole.MAT[0, kde1.Y, kde1.X + 1]];
                     tepP = (lamS * temS + tem0 * lam0) / (lamS + lam0);
                     if (tepP == tem0 & des != 0)
-                    {/*135 OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
+                    {/*OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
                         tepP = (wat * tem0 + alfO * temO) / (wat + alfO);
                     }/*END*/
                     vahP = 1 / Pyt(dx - 0.5f, dy);
@@ -2038,7 +2038,7 @@ namespace Project16
                     lamS = Pole.MAT_Lambda[Pole.MAT[0, kde1.Y - 1, kde1.X + 1]];
                     tepPH = (lamS * temS + tem0 * lam0) / (lamS + lam0);
                     if (tepPH == tem0 & des != 0)
-                    {/*135 OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
+                    {/*OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
                         tepPH = (wat * tem0 + alfO * temO) / (wat + alfO);
                     }/*END*/
                     vahPH = 1 / Pyt(dx - 0.5f, dy + 0.5f);
@@ -2054,7 +2054,7 @@ namespace Project16
                     lamS = Pole.MAT_Lambda[Pole.MAT[0, kde1.Y + 1, kde1.X + 1]];
                     tepPD = (lamS * temS + tem0 * lam0) / (lamS + lam0);
                     if (tepPD == tem0 & des != 0)
-                    {/*135 OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
+                    {/*OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
                         tepPD = (wat * tem0 + alfO * temO) / (wat + alfO);
                     }/*END*/
                     vahPD = 1 / Pyt(dx - 0.5f, dy - 0.5f);
@@ -2070,7 +2070,7 @@ namespace Project16
                     lamS = Pole.MAT_Lambda[Pole.MAT[0, kde1.Y - 1, kde1.X]];
                     tepH = (lamS * temS + tem0 * lam0) / (lamS + lam0);
                     if (tepH == tem0 & des != 0)
-                    {/*135 OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
+                    {/*OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
                         tepH = (wat * tem0 + alfO * temO) / (wat + alfO);
                     }/*END*/
                     vahH = 1 / Pyt(dx, dy + 0.5f);
@@ -2086,27 +2086,27 @@ namespace Project16
                     lamS = Pole.MAT_Lambda[Pole.MAT[0, kde1.Y + 1, kde1.X]];
                     tepD = (lamS * temS + tem0 * lam0) / (lamS + lam0);
                     if (tepD == tem0 & des != 0)
-                    {/*135 OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
+                    {/*OKRAJOVÁ PODMÍNKA PŘEVODNÍM KOEFICIENTEM*/
                         tepD = (wat * tem0 + alfO * temO) / (wat + alfO);
                     }/*END*/
                     vahD = 1 / Pyt(dx, dy - 0.5f);
                 }/*END*/
                 float tep = (vahLH * tepLH + vahH * tepH + vahPH * tepPH + vahP * tepP + vahPD * tepPD + vahD * tepD + vahLD * tepLD + vahL * tepL)
                     / (vahLH + vahH + vahPH + vahP + vahPD + vahD + vahLD + vahL);
-                {/*163 OBECNÉ ZOBRAZENÍ TEPLOT*/
+                {/*OBECNÉ ZOBRAZENÍ TEPLOT*/
                     if (stb != 0)
-                    {/*176 OKRAJOVÁ PODMÍNKA*/
+                    {/*OKRAJOVÁ PODMÍNKA*/
                         double QX = 1;
                         xBar.Panels[1].Text = " " + Fce.F_Tep(Pole.OKR_Teplota[stb]) + " (" + (Pole.OKR_Teplota[stb] - Gra.Tok_OKR(kde1.Y, kde1.X, ref QX) / (QX * Pole.OKR_Alfa[stb]) - Fce.Kelvin).ToString("F2") + ")";
                     }/*END*/
                     else
-                    {/*186 TEPLOTNÍ POLE*/
+                    {/*TEPLOTNÍ POLE*/
                         xBar.Panels[1].Text = " " + (Pole.TMP[kde1.Y, kde1.X] - Fce.Kelvin).ToString("F3") + Fce.JEDN + " (" + (tep - Fce.Kelvin).ToString("F3") + Fce.JEDN + ")";
                     }/*END*/
                 }/*END*/
-                {/*188 POPISKY MIMO OKRAJOVÉ PODMÍNKY*/
+                {/*POPISKY MIMO OKRAJOVÉ PODMÍNKY*/
                     if (Pole.ZDR[0, kde1.Y, kde1.X] != 0)
-                    {/*200 KOMENTÁŘE K VNITŘNÍM ZDROJŮM*/
+                    {/*KOMENTÁŘE K VNITŘNÍM ZDROJŮM*/
                         xBar.Panels[2].Text = " " + Pole.ZDR_Nazev[Pole.ZDR[0, kde1.Y, kde1.X]];
                         xBar.Panels[3].Text = " " + Fce.F_Zdr(Pole.ZDR_Vykon[Pole.ZDR[0, kde1.Y, kde1.X]]);
                         xBar.Panels[4].Text = "";
@@ -2114,14 +2114,14 @@ namespace Project16
                     }/*END*/
                     else
                     { if (Pole.OKR[0, kde1.Y, kde1.X] != 0)
-                        {/*208 KOMENTÁŘE K OKRAJOVÉ PODMÍNCE*/
+                        {/*KOMENTÁŘE K OKRAJOVÉ PODMÍNCE*/
                             xBar.Panels[2].Text = " " + Pole.OKR_Nazev[Pole.OKR[0, kde1.Y, kde1.X]];
                             xBar.Panels[3].Text = " " + Fce.F_Tep(Pole.OKR_Teplota[Pole.OKR[0, kde1.Y, kde1.X]]);
                             xBar.Panels[4].Text = " " + Fce.F_Alf(Pole.OKR_Alfa[Pole.OKR[0, kde1.Y, kde1.X]]);
                             xBar.Panels[5].Text = " " + Pole.OKR_NeStac[Pole.OKR[0, kde1.Y, kde1.X]];
                         }/*END*/
                         else
-                        {/*216 KOMENTÁŘE K MATERIÁLU*/
+                        {/*KOMENTÁŘE K MATERIÁLU*/
                             xBar.Panels[2].Text = " " + Pole.MAT_Nazev[vyp];
                             xBar.Panels[3].Text = " " + Fce.F_Lam(Pole.MAT_Lambda[vyp]);
                             xBar.Panels[4].Text = " " + Fce.F_Kap(Pole.MAT_TepKap[vyp]);
@@ -2131,7 +2131,7 @@ namespace Project16
                 }/*END*/
             }/*END*/
             else
-            {/*171*/
+            {
                 // During a drag, the bar shows the extent and area of the AKT selection. The +1
                 // turns the inclusive maximum index into a count, so with an empty selection the
                 // counts become 1-rX and 1-rY.
@@ -2139,11 +2139,11 @@ namespace Project16
                 int st = 0;
                 int minx = Pole.rX, maxx = 0, miny = Pole.rY, maxy = 0;
                 for (int r = 0; r < Pole.rY; r++)
-                {/*173*/
+                {
                     for (int c = 0; c < Pole.rX; c++)
-                    {/*175*/
+                    {
                         if (Pole.AKT[r, c] == true)
-                        {/*177*/
+                        {
                             st = st + 1;
                             if (minx > c) { minx = c; }
                             if (maxx < c) { maxx = c; }
@@ -2172,15 +2172,15 @@ namespace Project16
         /// "&lt;name&gt;_files" folder, which the HTML refers to with spaces escaped as %20.
         /// </summary>
         public void SaveHTML()
-        {/*1756*/
+        {
             SaveFileDialog soubor = new SaveFileDialog();
             soubor.FileName = "Protokol ČSN";
             soubor.Filter = "HTML soubor (*.htm)|*.htm|Všechny soubory(*.*)|*.*";
             if (soubor.ShowDialog() == DialogResult.OK)
-            {/*1758*/
+            {
                 xForm.Cursor = Cursors.WaitCursor;
                 if (OpenHTML(Fce.PracovniAdresar + "\\CalA.ini") == true)
-                {/*1760*/
+                {
                     FileInfo fi = new FileInfo(soubor.FileName);
                     string adres = Path.ChangeExtension(fi.FullName, null) + "_files";
                     System.IO.Directory.CreateDirectory(adres);
@@ -2193,7 +2193,7 @@ namespace Project16
         }/*END Okna.SaveHTML*/
 
         public bool OpenHTML(string SouborHTML)
-        {/*1773*/
+        {
             StreamReader vstup = new StreamReader(SouborHTML, System.Text.Encoding.UTF8);
             TextCSN = new ArrayList();
             string vetaHTML = "";
@@ -2204,10 +2204,10 @@ namespace Project16
         }/*END Okna.OpenHTML*/
 
         public void SaveHTML(string SouborHTML)
-        {/*1783*/
+        {
             StreamWriter vystup = new StreamWriter(SouborHTML, false, System.Text.Encoding.UTF8);
             for (int i = 0; i < TextCSN.Count; i++)
-            {/*1785*/
+            {
                 string vetaHTML = TextCSN[i].ToString();
                 vystup.WriteLine(vetaHTML);
             }/*END*/
@@ -2218,36 +2218,36 @@ namespace Project16
         private int SumMOB;
         private int SumMZB;
         private void sMOB()
-        {/*1798*/
+        {
             SumMOB = 0;
             for (int m = 0; m < Pole.OKR_Nazev.Length; m++)
-            {/*1800*/
+            {
                 if ((Pole.OKR_Nazev[m] != "") && (OkrUSE((byte)m)) == true)
-                {/*1802*/
+                {
                     if (SumMOB < m) { SumMOB = m; }
                 }/*END*/
             }/*END*/
         }/*END Okna.sMOB*/
 
         private void sMZB()
-        {/*1807*/
+        {
             SumMZB = 0;
             for (int m = 0; m < Pole.ZDR_Nazev.Length; m++)
-            {/*1808*/
+            {
                 if ((Pole.ZDR_Nazev[m] != "") && (ZdrUSE((byte)m)) == true)
-                {/*1810*/
+                {
                     if (SumMZB < m) { SumMZB = m; }
                 }/*END*/
             }/*END*/
         }/*END Okna.sMZB*/
 
         public void FillHTML(string asdr)//SEZNAMY DOKUMENTU
-        {/*1816*/
+        {
             int obr = 0, mat = 0, pod = 0;
             for (int r = 0; r < Pole.rY; r++)
-            {/*1818*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*1820*/
+                {
                     if (Pole.MAT[0, r, c] != 0) { mat = mat + 1; }
                     if (Pole.OKR[0, r, c] != 0) { obr = obr + 1; }
                     if (Pole.ZDR[0, r, c] != 0) { pod = pod + 1; }
@@ -2302,9 +2302,9 @@ namespace Project16
             { txt[45] = "splněno"; }
             else { txt[45] = "nesplněno"; }
             for (int i = 0; i < TextCSN.Count; i++)
-            {/*1830*/
+            {
                 for (int k = 1; k < txt.Length; k++)
-                {/*1832*/
+                {
                     string toCSN = "|c" + k.ToString("000") + "|";
                     // Each placeholder is "|c" plus a three-digit index plus "|", so k=7 matches
                     // "|c007|". A line is replaced by inserting the substituted text at i and
@@ -2320,14 +2320,14 @@ namespace Project16
 
         #region HTML FUNKCE: Tokk, Bar, Display
         private Color GetOKR(byte podm)
-        {/*1845*/
+        {
             // Boundary indices 0..SumMOB are spread across the whole colour ramp, using SumMOB
             // steps.
             return GetColor(SumMOB, 0, podm, SumMOB);
         }/*END Okna.GetOKR*/
 
         private Color GetZDR(byte podm)
-        {/*1849*/
+        {
             return GetColor(SumMZB + 1, 0, podm, SumMZB + 1);
         }/*END Okna.GetZDR*/
 
@@ -2337,7 +2337,7 @@ namespace Project16
         /// gives the low end of the palette.
         /// </summary>
         private Color GetColor(int Krok, int Barev)
-        {/*1853*/
+        {
             return ColorRGGB(1020 - (int)Math.Round((1020 / (float)Barev) * (Math.Round((Krok * Barev) / 1020f))));
         }/*END Okna.GetColor*/
 
@@ -2347,7 +2347,7 @@ namespace Project16
         /// of 1020. MaxT == MinT divides by zero.
         /// </summary>
         private Color GetColor(float MaxT, float MinT, float Temp, int Barev)
-        {/*1860*/
+        {
             return ColorRGGB(System.Convert.ToInt32(1020 / Barev * Math.Round((Temp - MinT) * Barev / (MaxT - MinT))));
         }/*END Okna.GetColor*/
 
@@ -2357,7 +2357,7 @@ namespace Project16
         /// this range are black.
         /// </summary>
         private Color ColorRGGB(int ZeroTo1021)
-        {/*1863*/
+        {
             if (ZeroTo1021 < 0) { return System.Drawing.Color.Black; }
             if (ZeroTo1021 < 256) { return System.Drawing.Color.FromArgb(255, 0, ZeroTo1021, 255); }
             if (ZeroTo1021 < 511) { return System.Drawing.Color.FromArgb(255, 0, 255, 510 - ZeroTo1021); }
@@ -2369,7 +2369,7 @@ namespace Project16
 
         #region INFO & Výstupy CSN
         public void Select_Info(int Row, int Col)
-        {/*1885*/
+        {
             byte mat = Pole.MAT[0, Row, Col];
             byte okr = Pole.OKR[0, Row, Col];
             byte zdr = Pole.ZDR[0, Row, Col];
@@ -2381,7 +2381,7 @@ namespace Project16
         }/*END Okna.Select_Info*/
 
         public void Select_Info_ZDR()
-        {/*1894*/
+        {
             double QCelk = 0;
             float QMax = float.MinValue;
             float QMin = float.MaxValue;
@@ -2389,18 +2389,18 @@ namespace Project16
             double tempQX = 0;
             int sloC = 0, sloMin = Pole.rX, sloMax = 0, radMin = Pole.rY, radMax = 0;
             for (int r = 0; r < Pole.rY; r++)
-            {/*1896*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*1898*/
+                {
                     if (Pole.SEL[r, c] == true)
-                    {/*1900*/
+                    {
                         if (sloMin > c) { sloMin = c; }
                         if (sloMax < c) { sloMax = c; }
                         if (radMin > r) { radMin = r; }
                         if (radMax < r) { radMax = r; }
                         float temQ = Gra.Tok_ZDR(r, c, ref tempQX);
                         if (temQ != 0)
-                        {/*1902*/
+                        {
                             Applikace += tempQX;
                             if (QMin > temQ) { QMin = temQ; }
                             if (QMax < temQ) { QMax = temQ; }
@@ -2449,7 +2449,7 @@ namespace Project16
         }/*END Okna.Select_Info_ZDR*/
 
         public void Select_Info_OKR()
-        {/*1943*/
+        {
             double QCelk = 0;
             float QMax = float.MinValue;
             float QMin = float.MaxValue;
@@ -2460,18 +2460,18 @@ namespace Project16
             float TeMF1X = float.MinValue;
             double QTep2 = 0;
             for (int r = 0; r < Pole.rY; r++)
-            {/*1945*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*1947*/
+                {
                     if (Pole.SEL[r, c] == true)
-                    {/*1949*/
+                    {
                         if (sloMin > c) { sloMin = c; }
                         if (sloMax < c) { sloMax = c; }
                         if (radMin > r) { radMin = r; }
                         if (radMax < r) { radMax = r; }
                         float temQ = Gra.Tok_OKR(r, c, ref tempQX);
                         if (temQ != 0)
-                        {/*1951*/
+                        {
                             // The surface temperature is found by solving q = QX·alpha·(T_boundary
                             // - T_surface) for T_surface, with QX as the contact length from
                             // Tok_OKR.
@@ -2535,7 +2535,7 @@ namespace Project16
         }/*END Okna.Select_Info_OKR*/
 
         public void Select_Info_MAT()
-        {/*1994*/
+        {
             double QCelk = 0;
             float QMax = float.MinValue;
             float QMin = float.MaxValue;
@@ -2543,18 +2543,18 @@ namespace Project16
             double TeplotaIN = 0;
             double TeplotaOUT = 0;
             for (int r = 0; r < Pole.rY; r++)
-            {/*1996*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*1998*/
+                {
                     if (Pole.SEL[r, c] == true)
-                    {/*2000*/
+                    {
                         if (sloMin > c) { sloMin = c; }
                         if (sloMax < c) { sloMax = c; }
                         if (radMin > r) { radMin = r; }
                         if (radMax < r) { radMax = r; }
                         float hodnota = Pole.TMP[r, c];
                         if (hodnota > 0)
-                        {/*2002*/
+                        {
                             float Tok1 = Gra.TepTokAL(r, c);
                             float Tok2 = Gra.TepTokAP(r, c);
                             float Tok3 = Gra.TepTokAU(r, c);
@@ -2611,7 +2611,7 @@ namespace Project16
         }/*END Okna.Select_Info_MAT*/
 
         public void Info_OKR(int Row, int Col)
-        {/*2061*/
+        {
             byte bc = Pole.OKR[0, Row, Col];
             if (bc != 0)
             {
@@ -2623,11 +2623,11 @@ namespace Project16
                 int csl = 0;
                 int rd = 0;
                 for (int r = 0; r < Pole.rY; r++)
-                {/*2063*/
+                {
                     for (int c = 0; c < Pole.rX; c++)
-                    {/*2065*/
+                    {
                         if (Pole.OKR[0, r, c] == bc)
-                        {/*2067*/
+                        {
                             if (c > 0) { lam1 = Pole.MAT_Lambda[Pole.MAT[0, r, c - 1]]; } else { lam1 = 0; }
                             if (c < Pole.rX - 1) { lam2 = Pole.MAT_Lambda[Pole.MAT[0, r, c + 1]]; } else { lam2 = 0; }
                             if (r > 0) { lam3 = Pole.MAT_Lambda[Pole.MAT[0, r - 1, c]]; } else { lam3 = 0; }
@@ -2637,25 +2637,25 @@ namespace Project16
                             if (r > 0) { tf = Pole.TMP[r - 1, c]; } else { tf = tem; }
                             if (r < Pole.rY - 1) { tml = Pole.TMP[r + 1, c]; } else { tml = tem; }
                             if (lam1 != 0)
-                            {/*2069*/
+                            {
                                 tlam = Solver.KoefOkr_ALP(alflam, lam1, Pole.MetrX, Pole.MetrY);
                                 qok = qok + (tlam * (tem - tl));
                                 rd = rd + 1;
                             }/*END*/
                             if (lam2 != 0)
-                            {/*2074*/
+                            {
                                 tlam = Solver.KoefOkr_ALP(alflam, lam2, Pole.MetrX, Pole.MetrY);
                                 qok = qok + (tlam * (tem - tp));
                                 rd = rd + 1;
                             }/*END*/
                             if (lam3 != 0)
-                            {/*2079*/
+                            {
                                 tlam = Solver.KoefOkr_AUD(alflam, lam3, Pole.MetrX, Pole.MetrY);
                                 qok = qok + (tlam * (tem - tf));
                                 csl = csl + 1;
                             }/*END*/
                             if (lam4 != 0)
-                            {/*2084*/
+                            {
                                 tlam = Solver.KoefOkr_AUD(alflam, lam4, Pole.MetrX, Pole.MetrY);
                                 qok = qok + (tlam * (tem - tml));
                                 csl = csl + 1;
@@ -2691,7 +2691,7 @@ namespace Project16
             }/*END*/
         }/*END Okna.Info_OKR*/
         public void Info_ZDR(int Row, int Col)
-        {/*2137*/
+        {
             byte bc = Pole.ZDR[0, Row, Col];
             if (bc != 0)
             {
@@ -2702,11 +2702,11 @@ namespace Project16
                 int rd = 0;
                 int pocZ = 0;
                 for (int r = 0; r < Pole.rY; r++)
-                {/*2139*/
+                {
                     for (int c = 0; c < Pole.rX; c++)
-                    {/*2141*/
+                    {
                         if (Pole.ZDR[0, r, c] == bc)
-                        {/*2143*/
+                        {
                             if (c > 0) { lam1 = Pole.MAT_Lambda[Pole.MAT[0, r, c - 1]]; } else { lam1 = 0; }
                             if (c < Pole.rX - 1) { lam2 = Pole.MAT_Lambda[Pole.MAT[0, r, c + 1]]; } else { lam2 = 0; }
                             if (r > 0) { lam3 = Pole.MAT_Lambda[Pole.MAT[0, r - 1, c]]; } else { lam3 = 0; }
@@ -2743,10 +2743,10 @@ namespace Project16
             double Q1 = 0; double Q2 = 0; double Q3 = 0; double Q4 = 0; double QX = 0;
             int mat = 0; int obr = 0; int pod = 0;
             for (int r = 0; r < Pole.rY; r++)
-            {/*2198*/
+            {
                 for (int c = 0; c < Pole.rX; c++)
-                {/*2200*/
-                    {/*2202*/
+                {
+                    {
                         float tok1 = Gra.Tok_OKR(r, c, ref QX);
                         if (tok1 > 0) { Q1 = Q1 + tok1; } else { Q2 = Q2 + tok1; }
                         float tok2 = Gra.Tok_ZDR(r, c, ref QX);
@@ -2949,7 +2949,7 @@ namespace Project16
             private void Vyp_Clik(object sender, EventArgs e) { Vyp_Vypocet(); }
 
             private void Vyp_Vypocet()
-            {/*2426*/
+            {
                 Vypocet.Show();
                 this.ClientSize = new System.Drawing.Size(500, 450);
                 Vyp.Text = "Přepočítat lineární činitel prostupu tepla Ψ [W/(m·K)]\npodle normy ČSN EN ISO 10211";
@@ -3112,7 +3112,7 @@ namespace Project16
             }
 
             public RowRoleta(string nazev, string[] textik, int Sele)
-            {/*2460*/
+            {
                 Nazv = new Label();
                 Nazv.Dock = DockStyle.Fill;
                 Nazv.TextAlign = System.Drawing.ContentAlignment.TopLeft;
@@ -3132,7 +3132,7 @@ namespace Project16
             }/*END RowRoleta.RowRoleta*/
 
             private void On_Selc(object sender, EventArgs e)
-            {/*2478*/
+            {
             }/*END RowRoleta.On_Selc*/
         }/*END class RowRoleta*/
 
