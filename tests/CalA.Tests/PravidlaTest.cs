@@ -8,7 +8,7 @@ using static Project16.Tests.Prostredi;
 
 namespace Project16.Tests
 {
-    /// <summary>The rules the jobs rest on: solvers, files and formats.</summary>
+    /// <summary>The rules the program rests on: solvers, files and formats.</summary>
     public class PravidlaTest
     {
         static TData Katalog(int y, int x)

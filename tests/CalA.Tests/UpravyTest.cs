@@ -8,7 +8,7 @@ using static Project16.Tests.Prostredi;
 
 namespace Project16.Tests
 {
-    /// <summary>Jobs 2 to 17 and 24 to 28 through the construction window's menus and handlers.</summary>
+    /// <summary>Files, editing, the catalogue, drawing and views through the construction window's menus and handlers.</summary>
     public class UpravyTest
     {
         [Fact]

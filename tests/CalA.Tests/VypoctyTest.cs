@@ -7,7 +7,7 @@ using static Project16.Tests.Prostredi;
 
 namespace Project16.Tests
 {
-    /// <summary>Jobs 1 and 18 to 23: the start, the information and the four solves.</summary>
+    /// <summary>The start, the information and the four solves.</summary>
     public class VypoctyTest
     {
         [Fact]
